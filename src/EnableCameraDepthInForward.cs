@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class EnableCameraDepthInForward : MonoBehaviour {
+
+	void Start(){
+        Set();
+	}
+    void Set()
+    {
+        // Only turns on depth when no mode is set, so other modes already on the camera stay
+        // unchanged.
+        if (GetComponent<Camera>().depthTextureMode == DepthTextureMode.None)
+        {
+            GetComponent<Camera>().depthTextureMode = DepthTextureMode.Depth;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HttpUrl
+{
+    public static string host = string.Empty;
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class PKTimePanel : BaseUI
+{
+	private UISprite _sprite;
+	public float _time = 4f;
+
+	public static GameObject CreateSelf()
+	{ 
+		Singleton<UIManager>.ShareInstance.OpenUI(UIDefine.UI_Type_Enum.E_PKTime,false);
+		PKTimePanel ldi =  Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<PKTimePanel>(UIDefine.UI_Type_Enum.E_PKTime);
+		ldi.name = "PKTimePanel"; 
+		ldi.UIState = UIDefine.UI_State_Enum.E_Ready;
+		ldi.InitUI();
+		return ldi.gameObject;
+	}
+
+	private void InitUI()
+	{
+		MonoSingleton<MusicProxyManager>.ShareInstance.PlayPKMusic();
+		MonoSingleton<MusicProxyManager>.ShareInstance.PlayPKLast();
+		
+	}
+
+	protected override void OnUpdate (float at)
+	{
+		base.OnUpdate (at);
+		// Nothing here lowers _time, so the panel closes only once something else brings it to
+		// zero or below.
+		if(_time<=0)
+		{
+			Singleton<UIManager>.ShareInstance.CloseUI (UIDefine.UI_Type_Enum.E_PKTime);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIsize : MonoBehaviour {
+
+    private float a;
+    
+    public GameObject Size;
+	// Use this for initialization
+	void Start ()
+    {
+        a = StartSize;
+        StartCoroutine(size());
+	}
+    public float Time = 1f;
+    public float StartSize = 10;
+    public float EndSize = 600;
+    private IEnumerator size()
+    {
+        while (a<= EndSize)
+        {
+            GetComponent<UIPanel>().SetRect(0, 0, a, a);
+            a += EndSize / (Time * 60);
+            yield return new WaitForEndOfFrame();
+        }
+    }
+
+}
