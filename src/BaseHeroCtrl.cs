@@ -216,7 +216,7 @@ public class BaseHeroCtrl : MonoBehaviour {
 	/// </summary>
 	public BigInteger GetSkillDamage() {
 		float z = 1;
-		if (_attackType == Hero_AttackType_Type.E_PhysicalAtk) {
+		if (_attackType == Hero_AttackType_Type.E_Physic) {
 			z = MonoSingleton<GameInput>.ShareInstance._tempPhysicAttack;
 		}
 		else {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIDefine;
+using static UIDefine;
 
 /// <summary>
 /// Cover scene; logs when it loads and when it is released.

@@ -13,6 +13,22 @@ public class DyCanBuff
     public DyCanBuff() { }
 
     /// <summary>
+    /// 加持类型，与CanUsePopup中 (st_id - 2) / 4 的值一致
+    /// </summary>
+    public enum Type
+    {
+        ClickAttack,
+        ClickHeroAttack,
+        PickUpCoin,
+        SubZombieHP,
+        Critical,
+        SkillLifeTime,
+        ClickAttackEnhanceValue,
+        PickUpCoinEnhanceValue,
+        AllAttackValue
+    }
+
+    /// <summary>
     /// 加持ID
     /// </summary>
     [DBColumn(Name = "id", ColumnType = DBColumn_Type_Enum.E_Int, PrimaryKey = true)]

@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
 using System.IO;
-using LitJson;
 
 public static class EncryptTool
 {

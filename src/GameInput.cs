@@ -100,7 +100,7 @@ public class GameInput : MonoSingleton<GameInput> {
     /// </summary>
     public void UpdateSimple(UpdateInput_Type_Enum type) {
 
-        if (type == UpdateInput_Type_Enum.E_Attack) {
+        if (type == UpdateInput_Type_Enum.E_ClickAttack) {
 
             _tempClickValue = GetAttack();
 
@@ -405,7 +405,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
                 Vector3 fontVec = BoardData.ShareInstance._zBoss.GetHurtPoint();
 
-                GameObjectPool.ShareInstance.CreateFont(fontVec, (isCri ? Font_Type_Enum.E_Cri : Font_Type_Enum.E_Normal), hpBigNumber.ToHeString());
+                GameObjectPool.ShareInstance.CreateFont(fontVec, (isCri ? Font_Type_Enum.E_Cri : Font_Type_Enum.E_Nor), hpBigNumber.ToHeString());
 
 
 
@@ -659,7 +659,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
                         if (GameObjectPool.ShareInstance != null) {
 
-                            GameObjectPool.ShareInstance.CreateFont(v, (isCri ? Font_Type_Enum.E_Cri : Font_Type_Enum.E_Normal), tempClickValue.ToHeString());
+                            GameObjectPool.ShareInstance.CreateFont(v, (isCri ? Font_Type_Enum.E_Cri : Font_Type_Enum.E_Nor), tempClickValue.ToHeString());
 
                         }
 

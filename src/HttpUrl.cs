@@ -2,5 +2,6 @@ using UnityEngine;
 
 public class HttpUrl
 {
-    public static string host = string.Empty;
+    // GAME_SERVER (scheme, host and port) replaces the built-in address of the game's server.
+    public static string host = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://203.0.113.10:8080";
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using com.dd.MMDB.data;
-using PostSync;
 
 /// <summary>
 /// Upgrade-panel row for one leader skill entry: id 1 is the hero level-up row, id 8 the rebirth
@@ -135,6 +133,7 @@ public class LeaderCtrl : BaseUI {
 		}
 	}
     private void OpenHeroUIByClickSkill() {
+        LeaderSkillInfo.ShowLeaderSkillInfo(sls, dls);
     }
 
 	/// <summary>

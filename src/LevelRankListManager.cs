@@ -40,13 +40,13 @@ public class LevelRankListManager : BaseUI
 		_grid = this["grid"].target.gameObject.GetComponent<UIGrid>();
 		_rewardGrid = this["rewardgrid"].target.gameObject.GetComponent<UIGrid>();
 		Dictionary<string, string> dic1 = new Dictionary<string, string>();
-		HttpEvent ev1 = new HttpEvent(URLCreate.Reward2, dic1, TordaLor.Net.Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 1);
+		HttpEvent ev1 = new HttpEvent(URLCreate.Reward2, dic1, Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 1);
 		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(ev1);
 
 		Dictionary<string, string> dic2 = new Dictionary<string, string>();
 		dic2.Add("page.currentPage", "1");
 		dic2.Add("page.showCount", "200");
-		HttpEvent ev2 = new HttpEvent(URLCreate.RankList, dic2, TordaLor.Net.Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 2);
+		HttpEvent ev2 = new HttpEvent(URLCreate.RankList, dic2, Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 2);
 		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(ev2);
 	}
 	void HttpAction(int handlerId, string str)
@@ -255,7 +255,7 @@ public class LevelRankListManager : BaseUI
 		MonoSingleton<MusicProxyManager>.ShareInstance.PlayBtnClick();
 		SingleMaskManager.ShareInstance.Show();
 		Dictionary<string, string> dic1 = new Dictionary<string, string>();
-		HttpEvent ev1 = new HttpEvent(URLCreate.GetRankGift, dic1, TordaLor.Net.Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 3);
+		HttpEvent ev1 = new HttpEvent(URLCreate.GetRankGift, dic1, Http_Send_Enum.E_Post, HttpAction, HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 3);
 		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(ev1);
 	}
 	protected override void OnUpdate(float deltaTime)

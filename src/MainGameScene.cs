@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIDefine;
+using static UIDefine;
 
 /// <summary>
 /// Main game scene; adds nothing to BaseScene yet.

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using LuaInterface;
 using MiniJSON;
 using System;
 using System.Collections.Generic;

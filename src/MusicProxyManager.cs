@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using UIDefine;
+using static UIDefine;
 
 /// <summary>
 /// Thin facade over AudioManager that names each game sound and holds a timed mute window for most
@@ -86,7 +86,7 @@ public class MusicProxyManager : MonoSingleton<MusicProxyManager>
 
         // Index 0 picks the first attack sound; every other value, negative included, picks the
         // second.
-        MonoSingleton<AudioManager>.ShareInstance.PlayMusicFXNew(index == 0 ? Music_Enum.E_ProtagonistAttack1 : Music_Enum.E_ProtagonistAttack2);
+        MonoSingleton<AudioManager>.ShareInstance.PlayMusicFXNew(index == 0 ? Music_Enum.E_AttackLeft : Music_Enum.E_AttackRight);
     }
 
     public void PlayLevelUp()
@@ -145,7 +145,7 @@ public class MusicProxyManager : MonoSingleton<MusicProxyManager>
             return;
         }
 
-        if (attackType == Hero_AttackType_Type.AT_BLOOD)
+        if (attackType == Hero_AttackType_Type.E_Physic)
         {
             MonoSingleton<AudioManager>.ShareInstance.PlayMusicFXNew(Music_Enum.E_HeroAttack1);
         }

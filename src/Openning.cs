@@ -18,16 +18,6 @@ public class Openning : BaseUI {
 			
 		DBManager instance=MonoSingleton<DBManager>.ShareInstance;
 
-        PlayerInfo info=instance.MPlayerInfoDB.GetFirst();
-        // A day of 0 marks a save with no start day, so all prefs are wiped and today's day of
-        // year is stored.
-        if(info.day==0)
-        {
-        	PlayerPrefs.DeleteAll();
-        	info.day=DateTime.Now.DayOfYear;
-        	instance.MPlayerInfoDB.Update(info);
-        }
-
         // Each AlterTable runs at every start and is wrapped so that a failure, such as a column
         // that already exists, is ignored and startup continues.
         try
@@ -45,6 +35,23 @@ public class Openning : BaseUI {
         catch (Exception ex)
         {
         }
+        try{
+        	Singleton<SqlHelper>.ShareInstance.AlterTable<DyFarmer>("count", "integer", "0");
+        }
+        catch (Exception ex)
+        {
+        }
+
+        PlayerInfo info=instance.MPlayerInfoDB.GetFirst();
+        // A day of 0 marks a save with no start day, so all prefs are wiped and today's day of
+        // year is stored.
+        if(info.day==0)
+        {
+        	PlayerPrefs.DeleteAll();
+        	info.day=DateTime.Now.DayOfYear;
+        	instance.MPlayerInfoDB.Update(info);
+        }
+
         string heroIds = string.Empty;
         // Lists unlocked heroes from id 10 down to 1 and ends with a trailing comma that is
         // trimmed below.
@@ -83,12 +90,6 @@ public class Openning : BaseUI {
         try
         {
         	Singleton<SqlHelper>.ShareInstance.AlterRemoveTable<GiftDB>("isGetPk");
-        }
-        catch (Exception ex)
-        {
-        }
-        try{
-        	Singleton<SqlHelper>.ShareInstance.AlterTable<DyFarmer>("count", "integer", "0");
         }
         catch (Exception ex)
         {

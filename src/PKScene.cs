@@ -1,5 +1,5 @@
 using UnityEngine;
-using UIDefine;
+using static UIDefine;
 
 /// <summary>
 /// PK scene; adds nothing to BaseScene yet.

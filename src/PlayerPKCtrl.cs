@@ -27,7 +27,7 @@ public class PlayerPKCtrl : MonoBehaviour {
         _instance = this;
         _animator = transform.Find("root").GetComponent<Animator>();
         // In build scene 2 the PK camera stays off until InitByPlayerShow turns it on.
-        if (SceneManager.GetActiveScene().buildIndex == 2)
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2)
         {
             pkCamera.enabled = false;
         }
@@ -56,7 +56,7 @@ public class PlayerPKCtrl : MonoBehaviour {
     }
     public void InitByPlayerShow(int wuqiIndex, int chibangIndex, int jianjiaIndex, int yifuIndex)
     {
-        if (SceneManager.GetActiveScene().buildIndex == 2)
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2)
         {
             pkCamera.enabled = true;
         }
@@ -69,7 +69,7 @@ public class PlayerPKCtrl : MonoBehaviour {
     }
     public void CloseByPlayerShow()
     {
-        if (SceneManager.GetActiveScene().buildIndex == 2)
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 2)
         {
             pkCamera.enabled = false;
         }

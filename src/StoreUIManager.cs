@@ -222,7 +222,7 @@ public class StoreUIManager : BaseUI
         {
             return;
         }
-        GameManager.MGameData.MMusic.PlayBtnClick();
+        MonoSingleton<MusicProxyManager>.ShareInstance.PlayBtnClick();
         purchaseId = int.Parse(index);
 
         // 0~4商店，不通过弹窗显示确定购买，直接购买
@@ -233,7 +233,7 @@ public class StoreUIManager : BaseUI
                 if (GameManager.MGameData.MPlayerInfo.diamond >= prices[0])
                 {
                     OnPurchaseConfirm();
-                    DailyTaskUIManager.UpdateDailyTaskState(16);
+                    DailyTaskUIManager.UpdateDailyTaskState(16, 1);
                 }
                 #endregion
                 break;
@@ -355,7 +355,7 @@ public class StoreUIManager : BaseUI
                     {
                         StLeaderSkill stLeaderSkillData = MonoSingleton<DBManager>.ShareInstance.MStLeaderSkillDB.GetObjectByID(mDataList[i].id);
                         int pastTime = (int)(System.DateTime.Now.Subtract(Convert.ToDateTime(mDataList[i].usetime))).TotalSeconds;
-                        if (pastTime - stLeaderSkillData.lefttime.ToInt() < stLeaderSkillData.cd.ToInt())
+                        if (pastTime - (int)stLeaderSkillData.lefttime < (int)stLeaderSkillData.cd)
                         {
                             mDataList[i].usetime = String.Empty;
                             MonoSingleton<DBManager>.ShareInstance.MDyLeaderSkillDB.Update(mDataList[i]);

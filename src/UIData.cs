@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using UIDefine;
+using static UIDefine;
 
 /// <summary>
 /// Request to open one panel; the path and script type are resolved once from the enum.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using UIDefine;
+using static UIDefine;
 using System.Collections.Generic;
 
 /// <summary>

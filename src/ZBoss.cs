@@ -83,9 +83,9 @@ public class ZBoss : MonoBehaviour {
         MonoSingleton<GameListener>.ShareInstance.HitDamage(damage);
 
         //根据不同装备播放不同的受击动作
-        if (farmerType == Farmer_Type.Gold)
+        if (farmerType == Farmer_Type.Farmer_Type_None)
         {
-            // Gold hits play the hurt clip; every other hero type plays its hit effect at the
+            // Taps (no hero) play the hurt clip; every other hero type plays its hit effect at the
             // center point.
             MAnimator.SetTrigger("hurtTrigger");
         }

@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DB;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The data layer on real SQLite files made from src/StreamingAssets in a fresh GAME_DATA_DIR.
+/// </summary>
+[Collection("game data")]
+public class DataTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+
+	public DataTests() { UseDataDir(dir); }
+
+	public void Dispose()
+	{
+		UseDataDir(null);
+		Directory.Delete(dir, true);
+	}
+
+	/// <summary>Points the engine and the game's cached databases at dir (test helper).</summary>
+	static void UseDataDir(string folder)
+	{
+		EngineHost.Reset();
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
+		const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+		typeof(Application).GetMethod("ResetPaths", any).Invoke(null, null);
+		typeof(PlayerPrefs).GetMethod("Forget", any).Invoke(null, null);
+		typeof(Singleton<SqlHelper>).GetField("_instance", any).SetValue(null, null);
+		GameManager.MGameData = null;
+	}
+
+	/// <summary>Openning.Start as the first scene runs it: the save's upgrade steps.</summary>
+	static void StartOpenning()
+	{
+		Openning openning = new GameObject("Openning").AddComponent<Openning>();
+		openning._mask = new GameObject("mask");
+		EngineHost.Frame();
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.False(openning._mask.activeSelf);
+	}
+
+	static DBManager Db => DBManager.ShareInstance;
+
+	[Fact]
+	public void FirstStartUpgradesAFreshSaveAndASecondStartKeepsIt()
+	{
+		for (int start = 1; start <= 2; start++) {
+			StartOpenning();
+			var farmers = Db.MDyFarmerDB.GetObjects();
+			Assert.Equal(40, farmers.Count);
+			Assert.All(farmers, f => Assert.Equal(f.id, f.st_id));
+			Assert.Equal((1, 1), (farmers[0].level, farmers[0].count));
+			Assert.Equal((0, 0), (farmers[1].level, farmers[1].count));
+			PlayerInfo info = Db.MPlayerInfoDB.GetFirst();
+			Assert.Equal((DateTime.Now.DayOfYear, "1"), (info.day, info.heroconfig));
+			Assert.Equal(0, Singleton<SqlHelper>.ShareInstance.DynamicDB.ExecuteCount(
+				"select count(*) from pragma_table_info('gift_db') where name='isGetPk';"));
+			UseDataDir(dir);
+		}
+	}
+
+	[Fact]
+	public void RowsRoundTripThroughTheServices()
+	{
+		StartOpenning();
+		Db.MDyEquipmentDB.Insert(new DyEquipment { st_id = 7, level = 1, count = 2, isequiped = true });
+		DyEquipment e = Db.MDyEquipmentDB.GetDyEquipmentByStID(7);
+		Assert.Equal((1, 2, true), (e.level, e.count, e.isequiped));
+		e.level = 3;
+		e.isequiped = false;
+		Db.MDyEquipmentDB.Update(e);
+		e = Db.MDyEquipmentDB.GetObjectByID(e.id);
+		Assert.Equal((3, false), (e.level, e.isequiped));
+
+		PlayerInfo info = Db.MPlayerInfoDB.GetFirst();
+		info.coin = new BigInteger("123456789012345678901234567890", 10);
+		info.username = "it's me";
+		Db.MPlayerInfoDB.Update(info);
+		info = Db.MPlayerInfoDB.GetFirst();
+		Assert.Equal(("123456789012345678901234567890", "it's me"), (info.coin.ToString(), info.username));
+	}
+
+	[Fact]
+	public void AFailingSchemaChangeThrows()
+	{
+		Assert.ThrowsAny<Exception>(() => Singleton<SqlHelper>.ShareInstance.AlterTable<PlayerInfo>("day", "integer", "0"));
+	}
+
+	[Fact]
+	public void GameDataReadsFarmerAndGateRows()
+	{
+		StartOpenning();
+		GameData data = GameManager.MGameData;
+		Assert.Equal("98", data.GetFarmerCoinByLevel(1, 10, 1).ToString());
+		// dps 163 at level 10 times the slot rate: 0.8 for hero 1, 1.2 for hero 10.
+		Assert.Equal("130", data.GetFarmerDPSByLevel(1, 10, 1).ToString());
+		Assert.Equal("195", data.GetFarmerDPSByLevel(10, 10, 1).ToString());
+		Assert.Equal("0", data.GetFarmerDPSByLevel(2, 0, 1).ToString());
+		Assert.Equal(1, data.GetFarmerCanLevelUpNew(1, 1, 1, new BigInteger(53), out _, out _, 1));
+		Assert.Equal(2, data.GetFarmerCanLevelUpNew(1, 1, 1, new BigInteger(54), out _, out _, 1));
+
+		UpgradeData gate1 = data.GetUpgradeDataByLevel(1);
+		Assert.Equal(("50", "100"), (gate1.zombieHp.ToString(), gate1.zombieCoin.ToString()));
+		foreach (int gate in new[] { 150, 151, 3500 }) {
+			string hp = data.GetUpgradeDataByLevel(gate).zombieHp.ToString();
+			string rule = Tools.GetZombieNormalHP(gate).ToString();
+			Assert.Equal((rule.Length, rule.Substring(0, 8)), (hp.Length, hp.Substring(0, 8)));
+		}
+	}
+}
+
+/// <summary>BigNumber through MathTools, and the SQL text that SqlTools builds.</summary>
+public class NumberAndSqlTextTests
+{
+	[Theory]
+	[InlineData("999", "999")]
+	[InlineData("1000", "1.00k")]
+	[InlineData("987654.5", "987k")]
+	[InlineData("12345678", "12.3m")]
+	[InlineData("-4567890123", "-4.56b")]
+	[InlineData("1234567890123456", "1.23e15")]
+	public void BigNumberShortForm(string value, string shown)
+	{
+		Assert.Equal(shown, new BigNumber(value).ToHeString());
+	}
+
+	[Fact]
+	public void BigNumberArithmetic()
+	{
+		Assert.Equal("1235.2500", (new BigNumber("1234.5") + new BigNumber("0.75")).ToString());
+		Assert.Equal("-2.5000", MathTools.Minus(new BigNumber("1"), new BigNumber("3.5")).ToString());
+		Assert.Equal("130", (new BigNumber("163") * new BigNumber("0.8")).ToIntString());
+		Assert.Equal("0.33333333", (new BigNumber("1.0") / new BigNumber("3.0")).ToString());
+		Assert.Equal(1, new BigNumber("-2").CompareTo(new BigNumber("-3")));
+		Assert.Equal(-1, new BigNumber("-2").CompareTo(new BigNumber("0.5")));
+	}
+
+	[Fact]
+	public void SqlToolsText()
+	{
+		var values = new System.Collections.Generic.Dictionary<string, object> {
+			["name"] = "it's", ["isequiped"] = true, ["coin"] = new BigInteger(12), ["level"] = 5 };
+		var id = new System.Collections.Generic.Dictionary<string, object> { ["id"] = 1 };
+		Assert.Equal("insert into t (name,isequiped,coin,level) values('it''s','true','12',5);", SqlTools.SQLInsert("t", values));
+		Assert.Equal("update t set name='it''s',isequiped='true',coin=12,level=5 where id=1;", SqlTools.SQLUpdate("t", values, id));
+		Assert.Equal("select  *  from t where id=1 order by level desc;", SqlTools.SQLSelect("t", null, id, "level desc"));
+		Assert.Equal("delete from t;", SqlTools.SQLDelete("t", null));
+	}
+}
