@@ -5,15 +5,34 @@ using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-// A C# callback, or a method of a target named in the prefab (with its object parameters, as NGUI's inspector sets them).
+// A C# callback, or a method of a target named in the prefab (with its parameters, as NGUI's inspector sets them).
 [Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	// As NGUI: an object, or the value of its field or property named by field (read at call time).
+	[Serializable]
+	public class Parameter
+	{
+		public Object obj;
+		public string field;
+
+		public object value
+		{
+			get
+			{
+				if (string.IsNullOrEmpty(@field)) return obj;
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				PropertyInfo p = obj.GetType().GetProperty(@field, flags);
+				return p != null ? p.GetValue(obj) : obj.GetType().GetField(@field, flags).GetValue(obj);
+			}
+		}
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
-	public List<Object> parameters = new List<Object>();
+	public List<Parameter> parameters = new List<Parameter>();
 	[NonSerialized] Callback mCallback;
 
 	public EventDelegate() { }
@@ -43,7 +62,7 @@ public class EventDelegate
 				ParameterInfo[] ps = m.GetParameters();
 				if (m.Name != methodName || ps.Length != count) continue;
 				object[] args = new object[ps.Length];
-				for (int i = 0; i < ps.Length; i++) args[i] = parameters[i];
+				for (int i = 0; i < ps.Length; i++) args[i] = parameters[i].value;
 				m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 				return true;
 			}
