@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -38,7 +36,7 @@ public class PlayCommands
 			case "tap": EngineHost.Tap(float.Parse(words[1]), float.Parse(words[2])); break;
 			case "type": Find(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
 			case "show":
-				foreach (GameObject go in rest == "" ? Roots() : new[] { Find(rest) }) Show(go.transform, "");
+				foreach (GameObject go in rest == "" ? EngineHost.Roots : new[] { Find(rest) }) Show(go.transform, "");
 				break;
 			case "quit": Application.Quit(); return false;
 			default: throw new ArgumentException("unknown command: " + line);
@@ -62,8 +60,4 @@ public class PlayCommands
 		output.WriteLine(indent + t.name + (label != null ? " \"" + label + "\"" : "") + (string.IsNullOrEmpty(sprite) ? "" : " [" + sprite + "]"));
 		for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
 	}
-
-	static GameObject[] Roots() =>
-		((System.Collections.Generic.List<GameObject>)typeof(EngineHost).Assembly.GetType("UnityEngine.Lifecycle")
-			.GetField("roots", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).ToArray();
 }

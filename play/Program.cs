@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>Reads one command a line from standard input (see PlayCommands) until "quit" or the end.</summary>
-public static class Program
+static class Program
 {
 	public static void Main()
 	{
@@ -13,7 +13,7 @@ public static class Program
 			{
 				if (!play.Run(line)) break;
 			}
-			catch (ArgumentException e)
+			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
 			}

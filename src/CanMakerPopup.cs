@@ -39,7 +39,7 @@ public class CanMakerPopup : BaseUI
 		List<StCan> stCans = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjects();
 		foreach (StCan stCan in stCans)
 		{
-			if (stCan.id != 1 && (stCan.id - 1) % 4 == 1)
+			if ((stCan.id - 1) % 4 == 1)
 			{
 				CanMakerCtrl.ShowCanMaker(cans.gameObject, stCan, Make);
 			}

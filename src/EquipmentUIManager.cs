@@ -14,7 +14,7 @@ public class EquipmentUIManager : BaseUI
 	// Covers the tab while the player owns no equipment; the guide hands out the first weapon.
 	public GameObject _blackGuide;
 
-	private int curType = 1;
+	private int curType;
 	private List<EquipmentCtrl> equipList = new List<EquipmentCtrl>();
 	private List<int> newEquipments = new List<int>();
 	private UIGrid _grid;
@@ -53,11 +53,19 @@ public class EquipmentUIManager : BaseUI
 		_instance = this;
 	}
 
+	/// <summary>
+	/// Shows the pieces of type index + 1. The list is rebuilt only for another type: the guide keeps
+	/// the first button it got before it calls this.
+	/// </summary>
 	public void ShowSubPanel(string index)
 	{
-		curType = int.Parse(index) + 1;
-		this["select"].Set(this["tabgrid"].target.transform.GetChild(curType - 1).localPosition);
-		UpdateSelf();
+		int type = int.Parse(index) + 1;
+		this["select"].Set(this["tabgrid"].target.transform.GetChild(type - 1).localPosition);
+		if (type != curType)
+		{
+			curType = type;
+			UpdateSelf();
+		}
 	}
 
 	public void UpdateSelf()

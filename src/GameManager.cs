@@ -394,6 +394,7 @@ public class GameManager : MonoBehaviour {
 
         // 同步到服务器
         GameLogin3D.ShareInstance.HttpUpdate();
+        HttpManager.ShareInstance.SendAll();
     }
 
     void OnApplicationFocus() {

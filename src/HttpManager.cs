@@ -20,6 +20,17 @@ public class HttpManager : MonoSingleton<HttpManager>
         _events.Enqueue(httpEvent);
     }
 
+    /// <summary>
+    /// Starts every queued request at once, for the quit: no frame follows it to dequeue them.
+    /// </summary>
+    public void SendAll()
+    {
+        while (_events.Count > 0)
+        {
+            _events.Dequeue().Execute();
+        }
+    }
+
     void Update()
     {
         if (_events.Count > 0 && _state == Http_State_Enum.E_Run)

@@ -27,6 +27,7 @@ public class LeaderUIManager : BaseUI
 	private UIPanel panel;
 	private bool isFullSize;
 	private bool upgradeButtonHasShown;
+	private bool needUpdate;
 
 	public static LeaderUIManager ShareInstance
 	{
@@ -107,10 +108,20 @@ public class LeaderUIManager : BaseUI
 		}
 	}
 
+	/// <summary>
+	/// The rows are refreshed on the next frame: a row reloads its level only after its click has run.
+	/// </summary>
 	public void MessageLevelChange(MessageInfo mess)
 	{
-		if (this.gameObject.activeSelf == true)
+		needUpdate = true;
+	}
+
+	protected override void OnUpdate(float at)
+	{
+		base.OnUpdate(at);
+		if (needUpdate)
 		{
+			needUpdate = false;
 			UpdateDpsSelf();
 		}
 	}

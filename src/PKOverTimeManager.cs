@@ -44,14 +44,17 @@ public class PKOverTimeManager : BaseUI
         {
 			this["subScore"].Set(pkReward[2] + "胜点");
 		}
+		// The series' wins and losses after this match, from the result; MRankPlayer holds them from before it.
+		int upRank = int.Parse(Tags._pkResult["upRank"].ToString());
+		int downRank = int.Parse(Tags._pkResult["downRank"].ToString());
 		if (Tags.point1 < 95 && Tags.point2 >= 95)
         {
 			// 晋级赛
-			if (Tags.MRankPlayer.upRank >= 2)
+			if (upRank >= 2)
             {
                 PKPopupAllManager.Create(PKPopup_Type_Enum.E_Success);
             }
-            else if (Tags.MRankPlayer.downRank >= 2)
+            else if (downRank >= 2)
             {
                 PKPopupAllManager.Create(PKPopup_Type_Enum.E_Fail);
             }
@@ -63,11 +66,11 @@ public class PKOverTimeManager : BaseUI
         else if (Tags.point1 > 0 && Tags.point2 <= 0)
         {
 			// 保级赛
-			if (Tags.MRankPlayer.upRank >= 2)
+			if (upRank >= 2)
             {
                 PKPopupAllManager.Create(PKPopup_Type_Enum.E_Success1);
 			}
-            else if (Tags.MRankPlayer.downRank >= 2)
+            else if (downRank >= 2)
 			{
                 PKPopupAllManager.Create(PKPopup_Type_Enum.E_Fail1);
             }
@@ -78,15 +81,17 @@ public class PKOverTimeManager : BaseUI
 		}
 
         bool isUp = false;
-        if (Tags.point1 == 0)
+        // As the lobby shows it: the first five matches are placement, with no series.
+        bool placed = Tags.MRankPlayer.win + Tags.MRankPlayer.lose > 5;
+        if (placed && Tags.point1 == 0)
         {
             isUp = true;
-            this["rankStr"].Set("保级赛(胜/负):" + Tags.MRankPlayer.upRank + "/" + Tags.MRankPlayer.downRank);
+            this["rankStr"].Set("保级赛(胜/负):" + upRank + "/" + downRank);
         }
-        else if (Tags.point1 >= 95)
+        else if (placed && Tags.point1 >= 95)
         {
             isUp = true;
-            this["rankStr"].Set("晋级赛(胜/负):" + Tags.MRankPlayer.upRank + "/" + Tags.MRankPlayer.downRank);
+            this["rankStr"].Set("晋级赛(胜/负):" + upRank + "/" + downRank);
         }
         if (isUp)
         {

@@ -107,9 +107,7 @@ public class PKPopupAllManager : BaseUI
 				{
 					string[] strs = kv.Value.ToString().Split(',');
 					_sprites[index].spriteName = GetSpriteName(kv.Key,-1);
-					// The caption uses the packed slot index, not the reward type, so it only
-					// matches the type when no earlier entry was skipped for a zero count.
-					_labels[index].text = strs[1]+" "+GetStringName(index);
+					_labels[index].text = strs[1]+" "+GetStringName((int)kv.Key);
 				}
 				else
 				{
@@ -118,7 +116,7 @@ public class PKPopupAllManager : BaseUI
 					int count = int.Parse(strs[1]);
 
 					_sprites[index].spriteName = GetSpriteName(kv.Key,id);
-					_labels[index].text = strs[1]+" "+GetStringName(index);
+					_labels[index].text = strs[1]+" "+GetStringName((int)kv.Key);
 				}
 				index++;
 			}
@@ -160,6 +158,11 @@ public class PKPopupAllManager : BaseUI
 				else if(temPT == PKGift_Type_Enum.E_ArtifactPoint)
 				{
 					GameManager.MGameData.MPlayerInfo.artifact += tcount;
+					MonoSingleton<DBManager>.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
+				}
+				else if(temPT == PKGift_Type_Enum.E_SkillPoint)
+				{
+					GameManager.MGameData.MPlayerInfo.skillpoint += tcount;
 					MonoSingleton<DBManager>.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
 				}
 				else if(temPT == PKGift_Type_Enum.E_Hero)

@@ -25,8 +25,7 @@ public class PKTimePanel : BaseUI
 	protected override void OnUpdate (float at)
 	{
 		base.OnUpdate (at);
-		// Nothing here lowers _time, so the panel closes only once something else brings it to
-		// zero or below.
+		_time -= at;
 		if(_time<=0)
 		{
 			Singleton<UIManager>.ShareInstance.CloseUI (UIDefine.UI_Type_Enum.E_PKTime);

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using DB;
 using UnityEngine;
 using Xunit;
@@ -13,24 +12,12 @@ public class DataTests : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
 
-	public DataTests() { UseDataDir(dir); }
+	public DataTests() { TestGame.UseDataDir(dir); }
 
 	public void Dispose()
 	{
-		UseDataDir(null);
+		TestGame.UseDataDir(null);
 		Directory.Delete(dir, true);
-	}
-
-	/// <summary>Points the engine and the game's cached databases at dir (test helper).</summary>
-	static void UseDataDir(string folder)
-	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-		const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-		typeof(Application).GetMethod("ResetPaths", any).Invoke(null, null);
-		typeof(PlayerPrefs).GetMethod("Forget", any).Invoke(null, null);
-		typeof(Singleton<SqlHelper>).GetField("_instance", any).SetValue(null, null);
-		GameManager.MGameData = null;
 	}
 
 	/// <summary>Openning.Start as the first scene runs it: the save's upgrade steps.</summary>
@@ -59,7 +46,7 @@ public class DataTests : IDisposable
 			Assert.Equal((DateTime.Now.DayOfYear, "1"), (info.day, info.heroconfig));
 			Assert.Equal(0, Singleton<SqlHelper>.ShareInstance.DynamicDB.ExecuteCount(
 				"select count(*) from pragma_table_info('gift_db') where name='isGetPk';"));
-			UseDataDir(dir);
+			TestGame.UseDataDir(dir);
 		}
 	}
 

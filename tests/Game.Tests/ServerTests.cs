@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using DB;
@@ -53,7 +52,7 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 
 	public void Dispose()
 	{
-		UseDataDir(null);
+		TestGame.UseDataDir(null);
 		foreach (string d in dirs) Directory.Delete(d, true);
 	}
 
@@ -84,7 +83,7 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Equal((account, "pw", ""), (created.loginName, created.password, created.name));
 
 		// The main scene's part (GameManager.Awake), then the game's cloud save.
-		UseDataDir(dirs[0]);
+		TestGame.UseDataDir(dirs[0]);
 		Tags.MHttpPlayer = Db.MHttpPlayerDB.GetFirst();
 		PlayerInfo info = GameManager.MGameData.MPlayerInfo;
 		info.gateLevel = 7;
@@ -159,7 +158,7 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 
 	static int NewAccount(string account) => JsonTools.ConvertJsonHttpPlayerRegister(First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999))).userId;
 
-	static Dictionary<string, object> Record(string account) => First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999));
+	internal static Dictionary<string, object> Record(string account) => First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999));
 
 	/// <summary>Frames at about real time (the game's requests time out after 8 s of frames) until done.</summary>
 	static void Pump(Func<bool> done)
@@ -191,22 +190,10 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
 		dirs.Insert(0, dir);
-		UseDataDir(dir);
+		TestGame.UseDataDir(dir);
 		Openning openning = new GameObject("Openning").AddComponent<Openning>();
 		openning._mask = new GameObject("mask");
 		EngineHost.Frame();
 		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	/// <summary>Points the engine and the game's cached databases at folder (as DataTests does).</summary>
-	static void UseDataDir(string folder)
-	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-		const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-		typeof(Application).GetMethod("ResetPaths", any).Invoke(null, null);
-		typeof(PlayerPrefs).GetMethod("Forget", any).Invoke(null, null);
-		typeof(Singleton<SqlHelper>).GetField("_instance", any).SetValue(null, null);
-		GameManager.MGameData = null;
 	}
 }
