@@ -76,7 +76,7 @@ CREATE TABLE st_leaderskill (id INTEGER PRIMARY KEY, name TEXT, "desc" TEXT, eff
 WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 8)
 INSERT INTO st_leaderskill SELECT i, '领袖技能' || i, '领袖技能' || i,
   CASE i WHEN 1 THEN '点击伤害 {0}' ELSE '技能效果' || i END, CASE WHEN i BETWEEN 2 AND 7 THEN 600 * i ELSE 0 END,
-  CASE WHEN i IN (2, 4, 6) THEN 30 ELSE 0 END, CASE i WHEN 1 THEN 4000 WHEN 8 THEN 1 ELSE 10 END,
+  CASE WHEN i BETWEEN 2 AND 7 THEN 30 ELSE 0 END, CASE i WHEN 1 THEN 4000 WHEN 8 THEN 1 ELSE 10 END,
   CASE i WHEN 2 THEN 5 WHEN 3 THEN 20 WHEN 4 THEN 50 WHEN 5 THEN 80 WHEN 6 THEN 120 WHEN 7 THEN 150
     WHEN 8 THEN 80 ELSE 0 END, 1 FROM n;
 
@@ -120,10 +120,10 @@ INSERT INTO st_skilltree SELECT i, '技能树' || i, '技能树效果' || i, (i 
   CASE WHEN (i - 1) % 10 = 0 THEN 0 ELSE i - 1 END, (i - 1) % 10 / 3 + 1,
   CASE WHEN i IN (10, 14, 15, 17, 18, 25, 30) THEN 2 WHEN i = 21 THEN 2 ELSE 0.1 END FROM n;
 
--- Achievements 1 to 11: comma-separated targets, one a level, and a reward a level.
+-- Achievements 1 to 11: comma-separated targets, one a level, and a reward a level (3 is the guide's: its first target is 1).
 CREATE TABLE st_achievement (id INTEGER PRIMARY KEY, "desc" TEXT, target TEXT, reward TEXT);
 WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 11)
-INSERT INTO st_achievement SELECT i, '成就' || i, '10,100,1000,10000,100000', '10,20,30,40,50' FROM n;
+INSERT INTO st_achievement SELECT i, '成就' || i, CASE i WHEN 3 THEN '1,' ELSE '10,' END || '100,1000,10000,100000', '10,20,30,40,50' FROM n;
 
 -- Daily tasks 1 to 16: a target and 5 points each (a reward every 20 points).
 CREATE TABLE st_dailytask (id INTEGER PRIMARY KEY, "desc" TEXT, progress INTEGER, point INTEGER);
