@@ -834,7 +834,7 @@ public class GameData
 
         UpdateFarmerAttack(farmerId, level, tempSf.quality);
 
-		
+		GameLogin3D.ShareInstance.UpdateHeros(tempSf,oldLevel,nowLevel);
 
 		bool isUpdateSkill = false;
 		// The leader-skill aura is recalculated only when this change crosses one of these hero
@@ -853,8 +853,6 @@ public class GameData
 		if(isUpdateSkill){
 			GameInput.ShareInstance.UpdateSkillData();
 		}
-
-		GameLogin3D.ShareInstance.UpdateHeros(tempSf,oldLevel,nowLevel);
 
 
 		//野蛮人等级2

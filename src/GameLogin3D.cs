@@ -177,6 +177,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         {
             int heroId = int.Parse(confs[i]);
             int indexPoint = i;
+            sf = GameManager.MGameData.GetFarmerCache()[heroId];
             if (_heros.ContainsKey(heroId))
             {
                 DebugEx.Log("已经存在该英雄!");
@@ -215,7 +216,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
                     BaseHeroCtrl hero = go.GetComponent<BaseHeroCtrl>();
                     hero.MCurrent_Farmer_Type = (Farmer_Type)sf.id;
                     MonoSingleton<BoardData>.ShareInstance.Heros.Add(hero);
-                    hero.MLevel = nowLevel;
+                    hero.MLevel = sf.level;
                     hero.MName = sf.name;
                     _heros.Add(sf.id, hero);
 
@@ -923,7 +924,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
                 InitBossData();
                 DebugEx.Log("创建boss");
                 float hpSub = MonoSingleton<DBManager>.ShareInstance.MDyEquipmentDB._hpSub;
-                hpSub *= MonoSingleton<DBManager>.ShareInstance.MDyArtifactDB._hpSub;
+                hpSub *= 1 - MonoSingleton<DBManager>.ShareInstance.MDyArtifactDB._hpSub;
                 if (hpSub < 0.1f)
                 {
                     hpSub = 0.1f;
@@ -973,7 +974,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
     private void CalcNextLevel()
     {
         int level = GameManager.MGameData.MPlayerInfo.gateLevel;
-        UpgradeData ud = GameManager.MGameData.GetUpgradeDataByLevel(level + 1);
+        UpgradeData ud = GameManager.MGameData.GetUpgradeDataByLevel(level);
         BigInteger zombieHp = ud.zombieHp;
         float hpSub = MonoSingleton<GameInput>.ShareInstance.GetSubZombieHp();
         BigNumber big1 = new BigNumber(zombieHp.ToString());
@@ -1038,7 +1039,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         _loopCount = 0;
         DebugEx.Log("创建boss");
         float hpSub = MonoSingleton<DBManager>.ShareInstance.MDyEquipmentDB._hpSub;
-        hpSub *= MonoSingleton<DBManager>.ShareInstance.MDyArtifactDB._hpSub;
+        hpSub *= 1 - MonoSingleton<DBManager>.ShareInstance.MDyArtifactDB._hpSub;
         if (hpSub < 0.1f)
         {
             hpSub = 0.1f;

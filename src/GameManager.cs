@@ -301,10 +301,10 @@ public class GameManager : MonoBehaviour {
         // zombies, scene and settings are ready.
         bool canGuide = GuideManager.ShareInstance.GuideShowStart();
 
-        MainGameUIManager.ShowMainGameUI();
-        MainGameTitleManager.ShowMainGameTitle();
         // 加载住角
         GameLogin3D.ShareInstance.InitHeros(false);
+        MainGameUIManager.ShowMainGameUI();
+        MainGameTitleManager.ShowMainGameTitle();
 
         // 加载僵尸
         GameLogin3D.ShareInstance.InitZombieFirst();

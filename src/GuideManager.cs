@@ -232,6 +232,7 @@ public bool GuideShowStart()
 		} else {
 			MonoSingleton<BoardData>.ShareInstance.buffs.AutoAttack = true;
 		}
+		MainGameUIManager.ShareInstance.UpdateAutoClick ();
 
 		// This is the resume entry point for the saved index. Steps 8, 11 and 14 just restore the
 		// main UI. Any index above 17, or a negative one, falls through to the default layout.

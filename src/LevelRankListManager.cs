@@ -231,14 +231,14 @@ public class LevelRankListManager : BaseUI
 		DebugEx.Log("网络超时!");
 		MonoSingleton<GameLogin3D>.ShareInstance._isShowPanel = false;
 		SingleMaskManager.ShareInstance.Hide();
-		Singleton<UIManager>.ShareInstance.CloseUI(UIDefine.UI_Type_Enum.E_PKUIPanel);
+		Singleton<UIManager>.ShareInstance.CloseUI(UIDefine.UI_Type_Enum.E_RankList);
 	}
 	void HttpErrorAction(int handlerId)
 	{
 		DebugEx.Log("网络错误!");
 		MonoSingleton<GameLogin3D>.ShareInstance._isShowPanel = false;
 		SingleMaskManager.ShareInstance.Hide();
-		Singleton<UIManager>.ShareInstance.CloseUI(UIDefine.UI_Type_Enum.E_PKUIPanel);
+		Singleton<UIManager>.ShareInstance.CloseUI(UIDefine.UI_Type_Enum.E_RankList);
 	}
 	public void ClickClose()
 	{

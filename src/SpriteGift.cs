@@ -159,10 +159,8 @@ public class SpriteGift : MonoBehaviour {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			
 			RaycastHit hit;
-			// Raycast's third argument here is maxDistance, not the layer mask. The tag check
-			// below is what actually filters the hit.
 			LayerMask mask = 1 << LayerMask.NameToLayer("Chest");
-			if (Physics.Raycast(ray, out hit, mask.value))
+			if (Physics.Raycast(ray, out hit, float.PositiveInfinity, mask.value))
 			{
 				if (hit.collider != null && hit.collider.tag.Equals("Chest")) {
 					OpenSpriteGift();

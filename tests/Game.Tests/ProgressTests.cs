@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using DB;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +15,7 @@ public class ProgressTests : IDisposable
 
 	public ProgressTests()
 	{
-		UseDataDir(dir);
+		TestGame.UseDataDir(dir);
 		Openning openning = new GameObject("Openning").AddComponent<Openning>();
 		openning._mask = new GameObject("mask");
 		EngineHost.Frame();
@@ -32,21 +30,8 @@ public class ProgressTests : IDisposable
 
 	public void Dispose()
 	{
-		UseDataDir(null);
+		TestGame.UseDataDir(null);
 		Directory.Delete(dir, true);
-	}
-
-	/// <summary>Points the engine and the game's cached singletons at folder (as DataTests does).</summary>
-	static void UseDataDir(string folder)
-	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", folder);
-		const BindingFlags any = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-		typeof(Application).GetMethod("ResetPaths", any).Invoke(null, null);
-		typeof(PlayerPrefs).GetMethod("Forget", any).Invoke(null, null);
-		foreach (Type t in new[] { typeof(Singleton<SqlHelper>), typeof(Singleton<UIManager>), typeof(Singleton<MessageManager>) })
-			t.GetField("_instance", any).SetValue(null, null);
-		GameManager.MGameData = null;
 	}
 
 	static DBManager Db => DBManager.ShareInstance;

@@ -156,7 +156,7 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		return (Dictionary<string, object>)((List<object>)answer["dataList"])[0];
 	}
 
-	static int NewAccount(string account) => JsonTools.ConvertJsonHttpPlayerRegister(First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999))).userId;
+	internal static int NewAccount(string account) => JsonTools.ConvertJsonHttpPlayerRegister(First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999))).userId;
 
 	internal static Dictionary<string, object> Record(string account) => First(Ask(URLCreate.CreateUser, Login(account, "pw"), Http_Send_Enum.E_Get, -999));
 

@@ -79,4 +79,16 @@ sealed class TestPlayer : IDisposable
 		Run("click skip");
 		Until(() => Scene == "MainGame");
 	}
+
+	/// <summary>A new player marked past the tutorial, started again into the main game, the day's sign-in closed.</summary>
+	public void NewPlayerPastTheTutorial()
+	{
+		NewPlayerIntoMainGame();
+		PlayerPrefs.SetInt(Tags.TagGuide, 18);
+		Run("quit");
+		StartProgram();
+		Run("frames 1", "click BtnStart");
+		Until(() => Scene == "MainGame");
+		Run("frames 1", "click SignTaskUIManager/close");
+	}
 }
