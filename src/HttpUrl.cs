@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class HttpUrl
 {
-    // GAME_SERVER (scheme, host and port) replaces the built-in address of the game's server.
-    public static string host = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://203.0.113.10:8080";
+    // GAME_SERVER (scheme, host and port) is the game server's address; unset, the stand-in on this machine.
+    public static string host = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://127.0.0.1:5080";
 }
