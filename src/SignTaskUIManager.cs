@@ -488,7 +488,7 @@ public class SignTaskUIManager : BaseUI {
 		else if(signType == 8)
 		{
 			//罐头
-			DyCan dyCan = DBManager.ShareInstance.MDyCanDB.GetObjectByID(signId);
+			DyCan dyCan = DBManager.ShareInstance.MDyCanDB.GetDyCanByStID(signId);
 			if(dyCan == null)
 			{
 				dyCan = new DyCan();

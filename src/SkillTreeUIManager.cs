@@ -207,6 +207,9 @@ public class SkillTreeUIManager : BaseUI
 		GameManager.MGameData.MPlayerInfo.skillpoint += totalSkillpoint;
 		MonoSingleton<GameListener>.ShareInstance.SubDiamond(100);
 		MonoSingleton<DBManager>.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
+		GameManager.MGameData.UpdateSkillTree();
+		MonoSingleton<GameInput>.ShareInstance.UpdateSkillData();
+		MainGameTitleManager.ShareInstance.UpdateSkillTreeUIReminder();
 
 		UpdateUI();
 		SelectSkillTree(curStSkillTree, curSkillTreeCtrl);
