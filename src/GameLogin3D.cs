@@ -668,12 +668,12 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
                 dm = new DyMaterial();
                 dm.st_id = st.id;
                 dm.num = randCount;
-                EffectItemGet.ShowItemGetEffect(EffectItemGet.DropType.NewMaterial, st.name, st.id, point, null, dm, 1);
+                EffectItemGet.ShowItemGetEffect(EffectItemGet.DropType.NewMaterial, st.name, st.id, point, null, dm, randCount);
             }
             else
             {
                 dm.num += randCount;
-                EffectItemGet.ShowItemGetEffect(EffectItemGet.DropType.MaterialUpgrade, st.name, st.id, point, null, dm, 1);
+                EffectItemGet.ShowItemGetEffect(EffectItemGet.DropType.MaterialUpgrade, st.name, st.id, point, null, dm, randCount);
             }
             MainGameUIManager.ShareInstance.CanUIReminder();
         }

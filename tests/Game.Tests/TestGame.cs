@@ -80,15 +80,24 @@ sealed class TestPlayer : IDisposable
 		Until(() => Scene == "MainGame");
 	}
 
+	/// <summary>Quits, then starts the program again into the main game (atTitle runs while the title is up).</summary>
+	public void StartAgain(Action atTitle = null)
+	{
+		Run("quit");
+		StartProgram();
+		Run("frames 1");
+		atTitle?.Invoke();
+		Run("click BtnStart");
+		Until(() => Scene == "MainGame");
+		Run("frames 1");
+	}
+
 	/// <summary>A new player marked past the tutorial, started again into the main game, the day's sign-in closed.</summary>
 	public void NewPlayerPastTheTutorial()
 	{
 		NewPlayerIntoMainGame();
 		PlayerPrefs.SetInt(Tags.TagGuide, 18);
-		Run("quit");
-		StartProgram();
-		Run("frames 1", "click BtnStart");
-		Until(() => Scene == "MainGame");
-		Run("frames 1", "click SignTaskUIManager/close");
+		StartAgain();
+		Run("click SignTaskUIManager/close");
 	}
 }
