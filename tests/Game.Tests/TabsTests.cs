@@ -144,6 +144,23 @@ public class TabsTests : IDisposable
 		Click(popup.transform, "upgradebtn");
 		Assert.Null(GameObject.Find("EquipmentUpgradePopup"));
 
+		// At a high level the roll mostly fails: a failure drops a level, still costs the copies and offers the restore.
+		piece.level = 200;
+		piece.count = 10000;
+		Db.MDyEquipmentDB.Update(piece);
+		EquipmentUIManager.ShareInstance.UpdateSelf();
+		for (int i = 0; i < 20 && Db.MDyEquipmentDB.GetDyEquipmentByStID(1).level >= 200; i++)
+		{
+			Click(EquipmentUIManager.ShareInstance.GetBtnOne().transform.parent.Find("btn_upgrade").gameObject);
+			Click(GameObject.Find("EquipmentUpgradePopup/upgradebtn"));
+			EngineHost.Frames(40);
+		}
+		piece = Db.MDyEquipmentDB.GetDyEquipmentByStID(1);
+		Assert.Equal(199, piece.level);
+		Assert.True(piece.count < 10000 - 199);
+		Click(GameObject.Find("EquipmentUpgradePopup/upgradebtn"));
+		Assert.NotNull(GameObject.Find("EquipmentUpgradeFailedPopup"));
+
 		Click(EquipmentUIManager.ShareInstance.GetBtnOne());
 		Assert.True(Db.MDyEquipmentDB.GetDyEquipmentByStID(1).isequiped);
 		Assert.Equal(1, Db.MPlayerInfoDB.GetFirst().curweaponid);
@@ -165,5 +182,22 @@ public class TabsTests : IDisposable
 		// Level 3 costs 4 points: refused.
 		Click(artifacts, "panel/grid/Artifact/btn_upgrade");
 		Assert.Equal(3, Db.MDyArtifactDB.GetObjectByID(artifact.id).level);
+	}
+
+	[Fact]
+	public void ARebirthFromGateEightyGivesArtifactPointsAndStartsAgainAtGateOne()
+	{
+		Player.gateLevel = 85;
+		Db.MPlayerInfoDB.Update(Player);
+		int artifact = Player.artifact;
+		ShowTab("1");
+		Click(LeaderUIManager.ShareInstance.leaderList[7], "icon");
+		Click(GameObject.Find("LeaderPrestigeInfo/btn_prestige"));
+		for (int i = 0; i < 600 && Player.gateLevel != 1; i++) EngineHost.Frame();
+		EngineHost.Frames(200);
+		Assert.Empty(EngineHost.Exceptions);
+		PlayerInfo saved = Db.MPlayerInfoDB.GetFirst();
+		Assert.Equal((1, artifact + 8), (saved.gateLevel, saved.artifact));
+		Assert.Equal("MainGame", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 }
