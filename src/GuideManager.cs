@@ -420,7 +420,7 @@ public bool GuideShowStart()
 		CloseLeftPopup ();
 		_mask.gameObject.SetActive (true);
 		AchievementUIManager.UpdateAchievementState (3, new BigInteger (1));
-		GameObject go = GameObject.Find ("MainGameTitle/top/Achievement");
+		GameObject go = MainGameTitleManager.ShareInstance ["btnobj1"].target.gameObject;
 		// The title button is cloned into the container, which sits above the mask, so only this
 		// copy is visible and clickable during the step. The local position is hand-placed to line
 		// up over the real button.

@@ -222,6 +222,22 @@ public class PlayTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.True(DBManager.ShareInstance.MDyEquipmentDB.GetObjectsBywheresql("st_id=1")[0].isequiped);
 	}
 
+	[Fact]
+	public void TheTutorialsSkillStepUsesTheSkillThenPointsAtTheAchievementsButton()
+	{
+		player.NewPlayerIntoMainGame();
+		PlayerPrefs.SetInt(Tags.TagGuide, 6);
+		player.StartAgain();
+		DyLeaderSkill learned = DBManager.ShareInstance.MDyLeaderSkillDB.GetObjectByID(2);
+		learned.level = 1;
+		DBManager.ShareInstance.MDyLeaderSkillDB.Update(learned);
+		MainGameUIManager.ShareInstance.UpdateLeaderSkillCtrl(2, learned);
+		player.Until(() => GuideManager.ShareInstance.GuideIndex == 7);
+		player.Run("frames 2");
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.NotNull(GameObject.Find("UI Root/Guide/container/Achievement(Clone)"));
+	}
+
 	static string AutoButton => GameObject.Find("UI Root/MainGameUI/autoclick").GetComponent<UISprite>().spriteName;
 
 	/// <summary>An auto tap's mark is shown (a tap's is where the finger was).</summary>
