@@ -132,6 +132,10 @@ public class DrawHeroCardPopup : BaseUI {
 		for(int i = 0; i < 10; i++){
 			drewHeroCard.GetComponent<DrewHeroCard>().UpdateCardInfo(all[UnityEngine.Random.Range(0, all.Count)]);
 			yield return new WaitForSeconds(0.1f);
+			// Closing the popup while the card flicks removes the card.
+			if(drewHeroCard == null){
+				yield break;
+			}
 		}
 		drewHeroCard.GetComponent<DrewHeroCard>().UpdateCardInfo(first);
 		isDrawing = false;
