@@ -20,23 +20,13 @@ public class DataTests : IDisposable
 		Directory.Delete(dir, true);
 	}
 
-	/// <summary>Openning.Start as the first scene runs it: the save's upgrade steps.</summary>
-	static void StartOpenning()
-	{
-		Openning openning = new GameObject("Openning").AddComponent<Openning>();
-		openning._mask = new GameObject("mask");
-		EngineHost.Frame();
-		Assert.Empty(EngineHost.Exceptions);
-		Assert.False(openning._mask.activeSelf);
-	}
-
 	static DBManager Db => DBManager.ShareInstance;
 
 	[Fact]
 	public void FirstStartUpgradesAFreshSaveAndASecondStartKeepsIt()
 	{
 		for (int start = 1; start <= 2; start++) {
-			StartOpenning();
+			TestGame.StartOpenning();
 			var farmers = Db.MDyFarmerDB.GetObjects();
 			Assert.Equal(40, farmers.Count);
 			Assert.All(farmers, f => Assert.Equal(f.id, f.st_id));
@@ -53,7 +43,7 @@ public class DataTests : IDisposable
 	[Fact]
 	public void RowsRoundTripThroughTheServices()
 	{
-		StartOpenning();
+		TestGame.StartOpenning();
 		Db.MDyEquipmentDB.Insert(new DyEquipment { st_id = 7, level = 1, count = 2, isequiped = true });
 		DyEquipment e = Db.MDyEquipmentDB.GetDyEquipmentByStID(7);
 		Assert.Equal((1, 2, true), (e.level, e.count, e.isequiped));
@@ -80,7 +70,7 @@ public class DataTests : IDisposable
 	[Fact]
 	public void GameDataReadsFarmerAndGateRows()
 	{
-		StartOpenning();
+		TestGame.StartOpenning();
 		GameData data = GameManager.MGameData;
 		Assert.Equal("98", data.GetFarmerCoinByLevel(1, 10, 1).ToString());
 		// dps 163 at level 10 times the slot rate: 0.8 for hero 1, 1.2 for hero 10.

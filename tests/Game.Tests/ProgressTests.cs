@@ -15,17 +15,7 @@ public class ProgressTests : IDisposable
 
 	public ProgressTests()
 	{
-		TestGame.UseDataDir(dir);
-		Openning openning = new GameObject("Openning").AddComponent<Openning>();
-		openning._mask = new GameObject("mask");
-		EngineHost.Frame();
-		EngineHost.Reset();
-		// Past the tutorial, which hides the bottom bar (and with it the daily reset) at first.
-		PlayerPrefs.SetInt(Tags.TagGuide, 200);
-		PlayerPrefs.SetInt("isGuideCreateHero", 6);
-		EngineHost.Start("MainGame");
-		EngineHost.Frames(3);
-		Assert.Empty(EngineHost.Exceptions);
+		TestGame.MainGamePastTheTutorial(dir);
 	}
 
 	public void Dispose()

@@ -191,9 +191,6 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
 		dirs.Insert(0, dir);
 		TestGame.UseDataDir(dir);
-		Openning openning = new GameObject("Openning").AddComponent<Openning>();
-		openning._mask = new GameObject("mask");
-		EngineHost.Frame();
-		Assert.Empty(EngineHost.Exceptions);
+		TestGame.StartOpenning();
 	}
 }

@@ -14,15 +14,7 @@ public class TabsTests : IDisposable
 
 	public TabsTests()
 	{
-		TestGame.UseDataDir(dir);
-		Openning openning = new GameObject("Openning").AddComponent<Openning>();
-		openning._mask = new GameObject("mask");
-		EngineHost.Frame();
-		EngineHost.Reset();
-		PlayerPrefs.SetInt(Tags.TagGuide, 200);
-		EngineHost.Start("MainGame");
-		EngineHost.Frames(3);
-		Assert.Empty(EngineHost.Exceptions);
+		TestGame.MainGamePastTheTutorial(dir);
 	}
 
 	public void Dispose()

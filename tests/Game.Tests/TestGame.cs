@@ -21,6 +21,29 @@ static class TestGame
 		GameManager.MGameData = null;
 		MainGameUIManager.popupPanels.Clear();
 	}
+
+	/// <summary>Openning.Start as the first scene runs it: the save's upgrade steps.</summary>
+	public static void StartOpenning()
+	{
+		Openning openning = new GameObject("Openning").AddComponent<Openning>();
+		openning._mask = new GameObject("mask");
+		EngineHost.Frame();
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.False(openning._mask.activeSelf);
+	}
+
+	/// <summary>The main scene on a fresh save in folder, past the tutorial (which hides the bottom bar at first).</summary>
+	public static void MainGamePastTheTutorial(string folder)
+	{
+		UseDataDir(folder);
+		StartOpenning();
+		EngineHost.Reset();
+		PlayerPrefs.SetInt(Tags.TagGuide, 200);
+		PlayerPrefs.SetInt("isGuideCreateHero", 6);
+		EngineHost.Start("MainGame");
+		EngineHost.Frames(3);
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
 
 /// <summary>A player on one device (its own data folder and account) driving the program with play's commands.</summary>
