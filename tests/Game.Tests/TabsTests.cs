@@ -118,6 +118,14 @@ public class TabsTests : IDisposable
 		Assert.Empty(CanUIManager.ShareInstance.canList);
 		Assert.Equal(can.st_id, Db.MDyCanBuffDB.GetDyCanBuffByType(0).st_id);
 		Assert.Equal("canned" + can.st_id, GameObject.Find("CanBuff/icon").GetComponent<UISprite>().spriteName);
+		Assert.Matches("^[0-9:]+$", GameObject.Find("CanBuff/time").GetComponent<UILabel>().text);
+
+		// The buff ends when its time is up (game time run fast here).
+		Time.timeScale = 100;
+		for (int i = 0; i < 3000 && GameObject.Find("CanBuff") != null; i++) EngineHost.Frame();
+		Time.timeScale = 1;
+		Assert.Null(GameObject.Find("CanBuff"));
+		Assert.Null(Db.MDyCanBuffDB.GetDyCanBuffByType(0));
 	}
 
 	[Fact]
