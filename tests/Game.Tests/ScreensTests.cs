@@ -239,8 +239,7 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Equal(("skill_0_1", "领袖技能2"), (Sprite("UnlockSkillPopup/icon"), Label("UnlockSkillPopup/name")));
 		Run("click UnlockSkillPopup/close", "frames 1");
 		Assert.False(Shown("UnlockSkillPopup"));
-		LeaderCtrl row = LeaderUIManager.ShareInstance.leaderList[2];
-		row.ShowSkillDetailInfo();
+		UICamera.Click(LeaderUIManager.ShareInstance.leaderList[2].transform.Find("icon").gameObject);
 		Run("frames 1");
 		Assert.Equal(("领袖技能3", "0", "30分钟冷却时间"), (Label("LeaderSkillInfo/name"), Label("LeaderSkillInfo/lv"), Label("LeaderSkillInfo/cd")));
 		Run("click LeaderSkillInfo/close", "frames 1");
