@@ -15,7 +15,6 @@ public class ArtifactUIManager : BaseUI
 
 	private UIGrid _grid;
 	private UIPanel panel;
-	private bool isFullSize;
 
 	public static ArtifactUIManager ShareInstance
 	{
@@ -132,15 +131,7 @@ public class ArtifactUIManager : BaseUI
 
 	public void UpdateUIPanelClipSize(bool full)
 	{
-		isFullSize = full;
-		panel.clipOffset = full ? new Vector2(0, -720 - panel.transform.localPosition.y) : new Vector2(0, -310 - panel.transform.localPosition.y);
-		panel.baseClipRegion = full ? new Vector4(0, 0, 1085, 1317) : new Vector4(0, 0, 1085, 495);
-
-		if (isFullSize == true && _grid.transform.childCount <= 7)
-		{
-			panel.transform.localPosition = Vector3.zero;
-			panel.clipOffset = new Vector2(0, -720);
-		}
+		HeroUIManager.UpdateUIPanelClipSize(panel, _grid, full);
 	}
 
 	public void DisableSpring()

@@ -369,6 +369,15 @@ public class HeroUIManager : BaseUI
     public void UpdateUIPanelClipSize(bool full)
     {
         isFullSize = full;
+        UpdateUIPanelClipSize(panel, _grid, full);
+    }
+
+    /// <summary>
+    /// Also used by the Leader, Can, Equipment and Artifact tabs, whose scroll panels have the same
+    /// clip sizes.
+    /// </summary>
+    public static void UpdateUIPanelClipSize(UIPanel panel, UIGrid _grid, bool full)
+    {
         // Clip offset is shifted by the panel's own y so the visible window stays fixed when the
         // panel has been scrolled; 720 and 310 match the full and short clip heights of 1317 and
         // 495.
@@ -377,7 +386,7 @@ public class HeroUIManager : BaseUI
 
         // With 7 or fewer rows the panel is reset to its origin so a previous scroll offset cannot
         // leave rows outside the full-size view.
-        if (isFullSize == true && _grid.transform.childCount <= 7)
+        if (full == true && _grid.transform.childCount <= 7)
         {
             panel.transform.localPosition = Vector3.zero;
             panel.clipOffset = new Vector2(0, -720);
