@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
 /// <summary>
 /// The engine's part: starts the first scene "Openning" (play/Scenes) and runs the typed commands
-/// frames N, click PATH, tap X Y, type PATH TEXT, show [PATH], quit.
+/// frames N, click PATH, tap X Y, type PATH TEXT, show [PATH], quit (a path part NAME#N: the N-th of that name).
 /// </summary>
 public class PlayCommands
 {
@@ -44,9 +45,21 @@ public class PlayCommands
 		return true;
 	}
 
-	/// <summary>The object at a GameObject.Find path, or at the path under its first (active) part when it is inactive.</summary>
+	/// <summary>The object at a GameObject.Find path, or at the path under its first (active) part when it is inactive;
+	/// a part NAME#N (not the first) is the N-th active child of that name, counted from 1.</summary>
 	public static GameObject Find(string path)
 	{
+		int hash = path.IndexOf('#');
+		if (hash > 0)
+		{
+			int parentEnd = path.LastIndexOf('/', hash), end = path.IndexOf('/', hash);
+			Transform parent = Find(path.Substring(0, parentEnd)).transform;
+			string name = path.Substring(parentEnd + 1, hash - parentEnd - 1);
+			GameObject nth = Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(c => c.name == name && c.gameObject.activeSelf)
+				.ElementAtOrDefault(int.Parse(path.Substring(hash + 1, (end < 0 ? path.Length : end) - hash - 1)) - 1)?.gameObject;
+			if (end > 0) nth = nth?.transform.Find(path.Substring(end + 1))?.gameObject;
+			return nth ?? throw new ArgumentException("no object " + path);
+		}
 		GameObject go = GameObject.Find(path);
 		int slash = path.IndexOf('/');
 		if (go == null && slash > 0) go = GameObject.Find(path.Substring(0, slash))?.transform.Find(path.Substring(slash + 1))?.gameObject;

@@ -287,11 +287,10 @@ public class HeroCtrl : BaseUI {
 					GameManager.MGameData.UpdateFarmerLevel (stFarmer.id, maxLevel);
 					// 执行升级动画
 					NGUITools.AddChild (gameObject, Resources.Load<GameObject>("Effects/UI/Effect_Upgrade"));
-					// MHeroPoints is indexed by id - 1, so this needs one point per hero id. The
-					// effect starts 150 units above the hero and tweens another 150 units up.
+					// The effect starts 150 units above the hero and tweens another 150 units up.
 					GameObject gameObject1 = NGUITools.AddChild (GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject> ("Effects/UI/Effect_LevelUp"));
 					gameObject1.transform.localPosition = Tools.ConvertWorldPosToUIPos(
-						GameManager.ShareInstance.MHeroPoints [stFarmer.id - 1].transform.position) + Vector3.up * 150;
+						MonoSingleton<GameLogin3D>.ShareInstance.FindHero (stFarmer.id).transform.position) + Vector3.up * 150;
 					TweenPosition component = gameObject1.GetComponent<TweenPosition> ();
 					component.from = gameObject1.transform.localPosition;
 					component.to = gameObject1.transform.localPosition + Vector3.up * 150;
