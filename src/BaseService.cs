@@ -18,9 +18,9 @@ public class BaseService<T>
 		if(string.IsNullOrEmpty(value)){
 			return false;
 		}
-		// Accepts an optional sign followed by digits only, so "1.5" fails and is logged, while a
-		// lone "+" or "-" passes.
-		bool result = Regex.IsMatch(value, @"^[+-]?\d*$");
+		// Accepts an optional sign, digits and an optional decimal part, so "1.5" passes, while a
+		// lone "+" or "-" fails and is logged.
+		bool result = Regex.IsMatch(value, @"^[+-]?\d+(\.\d+)?$");
 		if(!result){
 			DebugEx.LogError(value + " isNot Number");
 		}
@@ -396,8 +396,8 @@ public class BaseService<T>
 				if(column.ColumnType == DBColumn_Type_Enum.E_Vector2)
 				{
 					Vector2 vector2 = new Vector2();
-					// Vectors are stored as comma-separated text, so "1,2" maps to (1,2); a part
-					// that is not whole digits is logged and left at 0.
+					// Vectors are stored as comma-separated text, so "1.5,2" maps to (1.5,2); a part
+					// that is not a number is logged and left at 0.
 					string values = col.DBValue.GetValue().ToString();
 					string[] array = values.Split(',');
 					if(IsNumeric(array[0]))

@@ -87,6 +87,12 @@ namespace DB
             } else if (obj.GetType().Equals(typeof(BigInteger))) {
                 db = new DBBigInteger();
                 db.SetValue(obj);
+            } else if (obj.GetType().Equals(typeof(UnityEngine.Vector2))) {
+                db = new DBVector2();
+                db.SetValue(obj);
+            } else if (obj.GetType().Equals(typeof(UnityEngine.Vector3))) {
+                db = new DBVector3();
+                db.SetValue(obj);
             } else {
                 // Any other value is read as comma-separated text: "1.5,2" gives a Vector2 and
                 // "1,2,3" a Vector3. Any other part count leaves the cell null, and a part

@@ -219,7 +219,7 @@ namespace DB
 		public override string ToString ()
 		{
 			// Prints the bool as "True" or "False".
-			return string.Format ("[DBVector3: ValueX={0}]", Value?"True":"False");
+			return string.Format ("[DBBool: Value={0}]", Value?"True":"False");
 		}
 
 		public override DBColumn_Type_Enum GetColumnType ()
