@@ -549,9 +549,9 @@ public class MathTools {
 		}
 		temp[temp.Count-1]-=Minus;
 		
-		for(int i=0;i<two.Count;i++)
+		for(int i=0;i<two.Count||(i<temp.Count&&temp[temp.Count-1-i]<0);i++)
 		{
-			itemp = temp[temp.Count-1-i]-two[two.Count-1-i];
+			itemp = temp[temp.Count-1-i]-(i<two.Count?two[two.Count-1-i]:0);
 			if(itemp<0)
 			{
 				temp[temp.Count-1-i]=itemp+BigNumber.Max;
@@ -645,6 +645,10 @@ public class MathTools {
 		fenmu.AddRange(two.IntPart);
 		fenmu.AddRange(two.DecimalPart);
 		RemoveStartZero(fenmu);
+		if(fenmu.Count==1&&fenmu[0]==0)
+		{
+			return new BigNumber("0.0");
+		}
 				
 		int pointCount = two.DecimalPart.Count;
 		
@@ -740,7 +744,7 @@ public class MathTools {
 		if(CompareList(Multiply(two,new List<int>{1}),one)==1)
 			return 0;
 		
-		if(CompareList(Multiply(two,new List<int>{BigNumber.Max-1}),one)==-1)
+		if(CompareList(Multiply(two,new List<int>{BigNumber.Max-1}),one)!=1)
 			return BigNumber.Max-1;
 
 

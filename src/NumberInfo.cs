@@ -69,7 +69,7 @@ public class NumberInfo
 
     /// <summary>
     /// Writes the mantissa digits, then pads with zeros to _zeroCount+1 digits; for example 1.5
-    /// with count 3 gives "1500". Digits past that length are dropped.
+    /// with count 3 gives "1500". Digits past that length are dropped, and a value below one gives "0".
     /// </summary>
     public string ToIntString() {
         string result = string.Empty;
@@ -88,7 +88,7 @@ public class NumberInfo
         } else if (_number == 0) {
             result = "0";
         } else {
-            result = _number.ToString();
+            result = "0";
         }
 
         return result;
@@ -103,6 +103,7 @@ public class NumberInfo
 		// The exponent is the sum of both exponents plus any carry from renormalising the mantissa
 		// product.
 		int jc3_zeroCount=bi1._zeroCount+bi2._zeroCount+zeroCountMor;
+		while (jc3_number > 0 && jc3_number < 1) { jc3_number *= 10; jc3_zeroCount--; }
 		jc3._zeroCount=jc3_zeroCount;
 		jc3._number=jc3_number;
 
@@ -122,7 +123,7 @@ public class NumberInfo
 		NumberInfo jc3=new NumberInfo(); 
 		double jc3Number=bi1._number/bi2._number;
 		int jc3zeroCount=bi1._zeroCount-bi2._zeroCount;
-		
+		while (jc3Number > 0 && jc3Number < 1) { jc3Number *= 10; jc3zeroCount--; }
 		jc3._zeroCount=jc3zeroCount;
 		jc3._number=jc3Number;
         if (jc3._number < 0) {

@@ -83,7 +83,7 @@ public static class Tools
                 reader.Dispose();
                 stream.Close();
                 stream.Dispose();
-                return text;
+                return EncryptTool.Decrypt(text);
             }
         }
         catch (IOException e)
@@ -409,9 +409,9 @@ public static class Tools
         }
         else
         {
-            // Range with int arguments excludes 101, so the draw is one of 101 values from 0 to
-            // 100. A value of 0.5 succeeds on 0 to 49, which is 50 out of 101.
-            int _rand = UnityEngine.Random.Range(0, 101);
+            // Range with int arguments excludes 100, so the draw is one of 100 values from 0 to
+            // 99. A value of 0.5 succeeds on 0 to 49, which is 50 out of 100.
+            int _rand = UnityEngine.Random.Range(0, 100);
             if (_rand < (value * 100))
             {
                 return true;
@@ -588,6 +588,10 @@ public static class Tools
     {
         string reuslt = string.Empty;
         string v = value.ToString();
+        if (v.Contains("E"))
+        {
+            v = value.ToString("0.###################");
+        }
         int len = 0;
         // Returns the number of digits before the point minus one, and outputs the value with the
         // point moved after the first digit. "12345" gives 4 and 1.2345, "123.45" gives 2 and
@@ -653,7 +657,7 @@ public static class Tools
     /// <returns></returns>
     public static BigInteger ConvertBigInteger(double value)
     {
-        return ConvertBigInteger(value.ToString());
+        return ConvertBigInteger(Math.Truncate(value).ToString("F0"));
     }
     public static BigInteger ConvertBigInteger(string value)
     {

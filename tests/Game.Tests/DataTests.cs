@@ -90,7 +90,7 @@ public class DataTests : IDisposable
 	}
 }
 
-/// <summary>BigNumber through MathTools, and the SQL text that SqlTools builds.</summary>
+/// <summary>BigNumber through MathTools, NumberInfo and Tools' number helpers, and the SQL text that SqlTools builds.</summary>
 public class NumberAndSqlTextTests
 {
 	[Theory]
@@ -112,8 +112,25 @@ public class NumberAndSqlTextTests
 		Assert.Equal("-2.5000", MathTools.Minus(new BigNumber("1"), new BigNumber("3.5")).ToString());
 		Assert.Equal("130", (new BigNumber("163") * new BigNumber("0.8")).ToIntString());
 		Assert.Equal("0.33333333", (new BigNumber("1.0") / new BigNumber("3.0")).ToString());
+		Assert.Equal("99999999", MathTools.Minus(new BigNumber("100000000"), new BigNumber("1")).ToString());
+		Assert.Equal("9999.00000000", (new BigNumber("9999.0") / new BigNumber("1.0")).ToString());
+		Assert.Equal("0.0000", (new BigNumber("5.0") / new BigNumber("0.0")).ToString());
 		Assert.Equal(1, new BigNumber("-2").CompareTo(new BigNumber("-3")));
 		Assert.Equal(-1, new BigNumber("-2").CompareTo(new BigNumber("0.5")));
+	}
+
+	[Fact]
+	public void NumberInfoAndToolsNumbers()
+	{
+		Assert.Equal("200", (new NumberInfo(1000d) / new NumberInfo(5d)).ToIntString());
+		Assert.Equal("50", (new NumberInfo(0.5) * new NumberInfo(100d)).ToIntString());
+		Assert.True(new NumberInfo(0.5) < new NumberInfo(1d));
+		Assert.Equal("200000000000000000", new NumberInfo(2e17).ToIntString());
+		Assert.Equal(("1", "100000000000000000000"), (Tools.ConvertBigInteger(1.5).ToString(), Tools.ConvertBigInteger(1e20).ToString()));
+		string file = Path.Combine(Path.GetTempPath(), "encrypted-" + Guid.NewGuid().ToString("N"));
+		Tools.WriteEncryptStringToFile(file, "coin=1200");
+		Assert.Equal("coin=1200", Tools.ReadDecryptStringFromFile(file));
+		File.Delete(file);
 	}
 
 	[Fact]
