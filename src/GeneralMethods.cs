@@ -36,9 +36,9 @@ public class GeneralMethods
         {
             return false;
         }
-        // Accepts an optional sign followed by digits only, so "-", "+" and decimals like "1.5"
-        // fail except the bare sign, which matches because \d* allows zero digits.
-        bool isNum = System.Text.RegularExpressions.Regex.IsMatch(value, @"^[+-]?\d*$");
+        // Accepts an optional sign followed by one or more digits, so a bare "-" or "+" and
+        // decimals like "1.5" fail.
+        bool isNum = System.Text.RegularExpressions.Regex.IsMatch(value, @"^[+-]?\d+$");
         if (!isNum)
         {
             DebugEx.LogError(value + " isNot Number");
@@ -84,8 +84,10 @@ public class GeneralMethods
         // A fresh seed from the crypto provider keeps rolls made in quick succession from sharing
         // a time-based seed.
         byte[] buffer = new byte[4];
-        RNGCryptoServiceProvider serviceProvider = new RNGCryptoServiceProvider();
-        serviceProvider.GetBytes(buffer);
+        using (RNGCryptoServiceProvider serviceProvider = new RNGCryptoServiceProvider())
+        {
+            serviceProvider.GetBytes(buffer);
+        }
         int seed = BitConverter.ToInt32(buffer, 0);
 
         Random ran = new Random(seed);
