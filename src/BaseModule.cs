@@ -4,7 +4,16 @@ public class BaseModule
     public UIDefine.UI_State_Enum UIState
     {
         get { return _uiState; }
-        set { _uiState = value; }
+        set
+        {
+            UIDefine.UI_State_Enum oldState = _uiState;
+            _uiState = value;
+            StateChangeHandler(oldState, _uiState);
+            if (_uiChangeState != null)
+            {
+                _uiChangeState(this, oldState, _uiState);
+            }
+        }
     }
     public UIDefine.UIChangeState _uiChangeState;
 

@@ -16,6 +16,8 @@ public class RulesTests
 		protected override void OnLoad() { calls.Add("load"); }
 		protected override void UnRegister() { calls.Add("unregister"); }
 		protected override void OnRelease() { calls.Add("release"); }
+		public List<UIDefine.UI_State_Enum> states = new List<UIDefine.UI_State_Enum>();
+		protected override void StateChangeHandler(UIDefine.UI_State_Enum oldState, UIDefine.UI_State_Enum newState) { states.Add(newState); }
 	}
 
 	class Panel : BaseUI
@@ -51,6 +53,8 @@ public class RulesTests
 		quiet.Load();
 		quiet.Release();
 		Assert.Equal(new[] { "load", "release" }, quiet.calls);
+		Assert.Equal(new[] { UIDefine.UI_State_Enum.E_Load, UIDefine.UI_State_Enum.E_Ready,
+			UIDefine.UI_State_Enum.E_Disable, UIDefine.UI_State_Enum.E_Close }, quiet.states);
 	}
 
 	[Fact]
