@@ -453,12 +453,11 @@ public class GameData
 		{
 			StCan stc = DBManager.ShareInstance.MStCanDB.GetObjectByID(dycb.st_id);
 
-			// ret starts at 0 and is only ever multiplied, so this method always returns 0.
 			if (DBManager.ShareInstance.MDySkillTreeDB.GetDySkillTreeByStID(25) != null)
 			{
-				ret *= stc.value * 2;
+				ret = stc.value * 2;
 			}else{
-				ret *= stc.value;
+				ret = stc.value;
 			}
 
 
@@ -690,7 +689,7 @@ public class GameData
 	/// <summary>
 	/// This rebuilds what was spent to reach level. It takes the cumulative cost at the last
 	/// multiple of ten, then adds single-level costs from there up to level-1. For level 23 that is
-	/// the total at 20 plus the costs of levels 21 and 22.
+	/// the total at 20 plus the costs of levels 20, 21 and 22.
 	/// </summary>
 	private BigInteger GetCoinFarmer(int level,int farmerId,int quality){
 		int count = level / 10 * 10;
@@ -701,14 +700,14 @@ public class GameData
 			preCoin = GetFarmerCoinByLevel10Or100 (farmerId, count,quality);
 		if (count == level)
 			return preCoin;
-		count = count + 1;
-		// The do-while needs count < level on entry. That holds here, because the earlier return
-		// covers count == level and count is at most level.
-		do {
+		// Totals count from level 1 (recruiting at level 0 is not in them), so below ten the costs start at 1.
+		if (count == 0)
+			count = 1;
+		while (count<level) {
 			BigInteger temp = GetFarmerCoinByLevel (farmerId, count,quality);	
 			preCoin = preCoin + temp;
 			count++;
-		} while (count<level);
+		}
 		return preCoin;
 
 	}

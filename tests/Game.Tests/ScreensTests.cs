@@ -62,6 +62,17 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Run("frames 20", "click " + hero + "#2/upgrade", "frames 20");
 		Assert.Equal(100, Db.MDyFarmerDB.GetObjectByID(12).level);
 		Assert.True(Player.coin < coins);
+		// Ten levels cost what ten single levels do, from level 1 as from 21.
+		int quality = Db.MStFarmerDB.GetObjectByID(1).quality;
+		foreach (int from in new[] { 1, 21 }) {
+			GameManager.MGameData.GetFarmerCanLevelUpNew(1, from, 10, Player.coin, out BigInteger ten, out _, quality);
+			BigInteger sum = 0;
+			for (int l = from; l < from / 10 * 10 + 10; l++) {
+				GameManager.MGameData.GetFarmerCanLevelUpNew(1, l, 1, Player.coin, out BigInteger one, out _, quality);
+				sum += one;
+			}
+			Assert.Equal(sum.ToString(), ten.ToString());
+		}
 	}
 
 	[Fact]
