@@ -284,9 +284,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
                 float f2 = GameManager.MGameData.GetLeaderAttackSkillTree();
 
-                // This assignment overwrites the skill-all-up product computed just above, so only
-                // the leader attack skill tree value times AttackLv scales the damage.
-                f1 = (f2) * (BoardData.ShareInstance.buffs.AttackLv);//攻击倍率
+                f1 *= (f2);//攻击倍率
 
 
 

@@ -81,6 +81,14 @@ public class TabsTests : IDisposable
 		Click(skill.gameObject);
 		Assert.Equal((1, true), (skill.typeSelf, buffs.AutoJumpAttackFont));
 		Assert.False(string.IsNullOrEmpty(Db.MDyLeaderSkillDB.GetObjectByID(2).usetime));
+		// Each tenth frame it hits with the tap damage, doubled by the learned all-up talent (10).
+		Db.MDySkillTreeDB.Insert(new DySkillTree { st_id = 10 });
+		GameManager.MGameData.UpdateSkillTree();
+		Zombie zombie = MonoSingleton<BoardData>.ShareInstance.Zombies[0];
+		zombie.curHp = new BigInteger("1000000000", 10);
+		EngineHost.Frames(10);
+		BigInteger tap = new BigInteger(MonoSingleton<GameInput>.ShareInstance._tempClickValue.ToIntString(), 10);
+		Assert.True(zombie.curHp <= new BigInteger("1000000000", 10) - tap * 2);
 		EngineHost.Frames(30 * 31);
 		Assert.Equal((2, false), (skill.typeSelf, buffs.AutoJumpAttackFont));
 		Click(skill.gameObject);
@@ -126,6 +134,16 @@ public class TabsTests : IDisposable
 		Time.timeScale = 1;
 		Assert.Null(GameObject.Find("CanBuff"));
 		Assert.Null(Db.MDyCanBuffDB.GetDyCanBuffByType(0));
+
+		// A can of all damage (type 8) raises the tap damage.
+		GameInput input = MonoSingleton<GameInput>.ShareInstance;
+		input.UpdateSkillData();
+		BigNumber tap = input._tempClickValue;
+		Db.MDyCanDB.Insert(new DyCan { st_id = 37, level = 1, num = 1 });
+		CanUIManager.ShareInstance.UpdateCans();
+		Click(Assert.Single(CanUIManager.ShareInstance.canList).gameObject);
+		Click(GameObject.Find("CanUsePopup/btn"));
+		Assert.True(input._tempClickValue.CompareTo(tap) > 0);
 	}
 
 	[Fact]
