@@ -117,9 +117,8 @@ public class AudioManager : MonoSingleton<AudioManager>
 
     public void PlayMusicBGNew(UIDefine.Music_Enum musicEnum)
     {
-        // Routes through the effect path, so the sound is typed E_Effect, follows the effect
-        // volume switch and does not loop.
-        PlayMusicFXNew(musicEnum);
+        // Loops the clip on a separate pooled background object, leaving other background sound playing.
+        PlayMusicBG(false, musicEnum, true, true);
     }
     #endregion
     #region private

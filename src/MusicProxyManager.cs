@@ -38,7 +38,7 @@ public class MusicProxyManager : MonoSingleton<MusicProxyManager>
             return;
         }
 
-        MonoSingleton<AudioManager>.ShareInstance.PlayMusicFXNew(Music_Enum.E_RecruitmentHero);
+        MonoSingleton<AudioManager>.ShareInstance.PlayMusicFXNew(Music_Enum.E_HeroLevel);
     }
 
     /// <summary>
