@@ -687,7 +687,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         if (GameManager.MGameData.MPlayerInfo.gateLevel < 1000)
         {
             min = 1;
-            max = 25;
+            max = 26;
         }
         else if (GameManager.MGameData.MPlayerInfo.gateLevel >= 1000 && GameManager.MGameData.MPlayerInfo.gateLevel < 2000)
         {
@@ -1137,7 +1137,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         // 对一定范围内的敌人以距离为基准排序
         for (int j = 0; j < disArray.Count; j++)
         {
-            for (int k = j; k < disArray.Count - 1; k++)
+            for (int k = 0; k < disArray.Count - 1; k++)
             {
                 if (disArray[k] > disArray[k + 1])
                 {
