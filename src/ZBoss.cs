@@ -246,6 +246,7 @@ public class ZBoss : MonoBehaviour {
     private void ResetDeadEffect()
     {
         isDeading = false;
+        rate = 1f;
         foreach (var item in materials)
         {
             item.SetFloat("_Alpha", 1f);

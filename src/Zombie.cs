@@ -106,6 +106,8 @@ public class Zombie : MonoBehaviour
     public void InitGuide(BigInteger b, Pool_Type_Enum type, Vector3 point, int currentIndexEnemy)
     {
         _currentIndexEnemy = currentIndexEnemy;
+        _center = transform.Find("center").gameObject;
+        _hurt = transform.Find("hurt").gameObject;
         curHp = new BigInteger(b);
         maxHp = new BigInteger(b);
         this.transform.position = point;
