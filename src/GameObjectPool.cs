@@ -56,9 +56,8 @@ public class GameObjectPool : MonoBehaviour
 				if (source == null)
 				{
 					DebugEx.Log("");
+					break;
 				}
-				// If Resources.Load returns null, Instantiate fails here and the remaining types
-				// are never loaded.
 				GameObject go = Instantiate(source) as GameObject;
 				go.transform.parent = data._parent;
 				go.transform.localPosition = Vector3.zero;
@@ -99,8 +98,8 @@ public class GameObjectPool : MonoBehaviour
 		}
         //就开始添加了  创建出来添加到queue，添加到Dictionary中 
 		Queue<GameObject> queue = new Queue<GameObject>();
-		// With _addCount of 0 or less the queue stays empty and the Dequeue below throws.
-		for(int i = 0; i < d._addCount; i++)
+		// At least one instance is added, so an _addCount of 0 or less becomes 1.
+		for(int i = 0; i < Mathf.Max(d._addCount, 1); i++)
 		{
 			GameObject go = Instantiate(Resources.Load(d._path)) as GameObject;
 			go.transform.parent = d._parent;
