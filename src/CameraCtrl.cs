@@ -133,9 +133,9 @@ public class CameraCtrl : MonoBehaviour
             {
                 string name = UIStoryManager.ShareInstance._points[i].name;
                 // Each spawn point's name is its delay in seconds; for example, a point named
-                // "1.5" spawns its zombie 1.5 s after this call. A name that float.Parse cannot
-                // read throws, and the points after it never start.
-                float time = float.Parse(name);
+                // "1.5" spawns its zombie 1.5 s after this call, whatever the device's culture. A
+                // name that float.Parse cannot read throws, and the points after it never start.
+                float time = float.Parse(name, System.Globalization.CultureInfo.InvariantCulture);
                 StartCoroutine(CreateEnemyYield(time, UIStoryManager.ShareInstance._points[i].transform.position));
             }
         }
