@@ -22,7 +22,7 @@ public class SelectHeadPopup : BaseUI
 
     private void ShowHeadList() 
     {
-        for (int i = 0; i < 138; i++)
+        for (int i = 0; i < 186; i++)
         {
             SelectHeadCtrl.ShowSelectHeadCtrl(this["headgrid"].target.gameObject, i + 1,onUpdateHead);
         }

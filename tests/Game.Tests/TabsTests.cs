@@ -61,6 +61,9 @@ public class TabsTests : IDisposable
 		EngineHost.Frames(3);
 		GameObject info = GameObject.Find("LeaderInfo");
 		Click(info.transform, "head");
+		// The last head is hero 10's fifth skill.
+		Click(GameObject.Find("SelectHeadPopup/scroll/headgrid").transform.GetChild(185).gameObject);
+		Assert.Equal("skill_10_5", info.transform.Find("head").GetComponent<UISprite>().spriteName);
 		Click(GameObject.Find("SelectHeadPopup/scroll/headgrid").transform.GetChild(4).gameObject);
 		Click(GameObject.Find("SelectHeadPopup/close"));
 		Click(info.transform, "close");
