@@ -460,9 +460,7 @@ public class SignTaskUIManager : BaseUI {
 				mDyFarmer = new DyFarmer();
 				mDyFarmer.st_id = signId;
 				mDyFarmer.level = 1;
-				// A newly inserted hero gets count 1 whatever signCount is. Existing heroes add
-				// signCount.
-				mDyFarmer.count = 1;
+				mDyFarmer.count = signCount;
 				DBManager.ShareInstance.MDyFarmerDB.Insert(mDyFarmer);
 			}
 			else {
@@ -493,9 +491,7 @@ public class SignTaskUIManager : BaseUI {
 			{
 				dyCan = new DyCan();
 				dyCan.level = 1;
-				// A newly inserted can gets num 1 whatever signCount is. Existing cans add
-				// signCount.
-				dyCan.num = 1;
+				dyCan.num = signCount;
 				dyCan.st_id = signId;
 				DBManager.ShareInstance.MDyCanDB.Insert(dyCan);
 			}

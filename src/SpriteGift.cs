@@ -174,6 +174,7 @@ public class SpriteGift : MonoBehaviour {
 		if (tp != null) {
 			Destroy(tp);
 		}
+		nextSpriteGiftActionState = SpriteGiftActionState.Waiting;
 		
 		// The animation is expected to call OpenSpriteGiftCallBack when it ends.
 		animator.SetTrigger("open");

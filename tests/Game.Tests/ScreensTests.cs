@@ -176,8 +176,10 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 			(() => long.Parse(Player.coin.ToString()), 1000), (() => Player.diamond, 20),
 			(() => Db.MDyMaterialDB.GetDyMaterialByStID(4)?.num ?? 0, 5), (() => Db.MDyEquipmentDB.GetObjects()?.Sum(e => e.count) ?? 0, 1),
 			(() => Player.artifact, 1), (() => Db.MDyFarmerDB.GetObjectByID(6).level, 1), (() => Player.skillpoint, 1),
-			(() => Db.MDyCanDB.GetDyCanByStID(37)?.num ?? 0, 1) };
+			(() => Db.MDyCanDB.GetDyCanByStID(37)?.num ?? 0, 1), (() => Db.MDyCanDB.GetDyCanByStID(33)?.num ?? 0, 3) };
 		Db.MDyCanDB.Insert(new DyCan { st_id = 37, level = 1, num = 2 });
+		// Day 9 here gives three of can 33, which the player has none of.
+		Db.MDySignTaskDB.Update(new DySignTask { id = 9, signType = 8, signId = 33, signCount = 3, signTime = "empty" });
 		for (int day = 1; day <= days.Length; day++) {
 			if (day > 1) {
 				// A day passes: the last sign-in was yesterday.
@@ -241,8 +243,11 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 	{
 		GameObject gift = SpriteGift.ShowSpriteGift();
 		Run("frames 60");
-		Vector3 screen = Camera.main.WorldToScreenPoint(gift.transform.position);
-		Run("tap " + screen.x + " " + screen.y, "frames 40");
+		Vector3 screen = Camera.main.WorldToScreenPoint(gift.transform.position), at = gift.transform.localPosition;
+		// Tapped in the pause between hops, it stays put while it opens.
+		Run("tap " + screen.x + " " + screen.y, "frames 25");
+		Assert.Equal(at, gift.transform.localPosition);
+		Run("frames 15");
 		Assert.Equal(("diamondspace5", 1005), (Label("Sprite'sGiftPopup/diamond"), Player.diamond));
 		Assert.False(Shown("GameRoot/EffectRoot3D/Sprite'sGift"));
 		Run("click Sprite'sGiftPopup/close", "frames 1");
