@@ -185,4 +185,8 @@ public class SpriteGift : MonoBehaviour {
 		isExist = false;
 		Destroy(gameObject);
 	}
+
+	void OnDestroy() {
+		isExist = false;
+	}
 }

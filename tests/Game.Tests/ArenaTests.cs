@@ -74,8 +74,11 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 	{
 		IntoMainGameAtFloor12(player, 2);
 		EnterArena(player);
-		player.Run("click PKUIPanel/pk");
+		// A flying gift is left behind with the main scene.
+		SpriteGift.ShowSpriteGift();
+		player.Run("frames 2", "click PKUIPanel/pk");
 		player.Until(() => TestPlayer.Scene == "PK");
+		Assert.False(SpriteGift.isExist);
 		player.Until(() => Find("PKOverTime") != null);
 		Assert.NotEqual(player.Account, Tags.MRankOtherPlayer.name);
 		Assert.Equal((player.Account, Tags.MRankOtherPlayer.name), (TestPlayer.Label("PKOverTime/hero1/name"), TestPlayer.Label("PKOverTime/hero2/name")));
