@@ -141,7 +141,7 @@ public class PKPopupAllManager : BaseUI
 				}
 				else if(temPT == PKGift_Type_Enum.E_Cailiao)
 				{
-					DyMaterial pk = MonoSingleton<DBManager>.ShareInstance.MDyMaterialDB.GetObjectByID(tid);
+					DyMaterial pk = MonoSingleton<DBManager>.ShareInstance.MDyMaterialDB.GetDyMaterialByStID(tid);
 					if(pk == null)
 					{
 						pk = new DyMaterial();
@@ -185,7 +185,7 @@ public class PKPopupAllManager : BaseUI
 				}
 				else if(temPT == PKGift_Type_Enum.E_Weapon)
 				{
-					DyEquipment pk = MonoSingleton<DBManager>.ShareInstance.MDyEquipmentDB.GetObjectByID(tid);
+					DyEquipment pk = MonoSingleton<DBManager>.ShareInstance.MDyEquipmentDB.GetDyEquipmentByStID(tid);
 					if(pk == null)
 					{
 						pk = new DyEquipment();
