@@ -144,11 +144,9 @@ public class LevelRankListManager : BaseUI
 					_players.Add(data);
 				}
 				ShowPlayers();
+				// As in the reward branch, only a "200" reply counts towards enabling the claim.
+				_isReady += 1;
 			}
-			// Unlike the reward branch, this increment also runs when the code is not "200". A
-			// failed rank list can therefore still let _isReady reach 2 and enable claiming, with
-			// _selfLevel left at 0.
-			_isReady += 1;
 		} else if (handlerId == 3)
         {
 			SingleMaskManager.ShareInstance.Hide();

@@ -323,6 +323,7 @@ public class MainGameTitleManager : BaseUI
             else
             {
                 //登录失败
+                SingleMaskManager.ShareInstance.Hide();
             }
         }
         else if (handlerId == 2)
@@ -352,6 +353,7 @@ public class MainGameTitleManager : BaseUI
             else
             {
                 //登录失败
+                SingleMaskManager.ShareInstance.Hide();
             }
         }
         else if(handlerId==3)

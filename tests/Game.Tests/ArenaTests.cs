@@ -151,6 +151,11 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		player.Run("click InfoPopup(Clone)/close", "click LevelRankUIPanel(Clone)/close", "frames 2", "click MainGameTitle/ranklist", "frames 30");
 		URLCreate.RankList = list;
 		Assert.Null(Find("LevelRankUIPanel(Clone)"));
+		// A refused list: the claim waits for the player's rank and sends nothing.
+		URLCreate.RankList = URLCreate.CreateUser;
+		player.Run("click MainGameTitle/ranklist", "frames 30", "click LevelRankUIPanel(Clone)/btn", "frames 30");
+		URLCreate.RankList = list;
+		Assert.Null(Find("InfoPopup(Clone)"));
 	}
 
 	static string Text(Transform row, string label) => row.Find(label).GetComponent<UILabel>().text;
@@ -168,6 +173,16 @@ public class ArenaEntryTests : IClassFixture<ServerTests.StandIn>, IDisposable
 	public void TheArenaOpensFromTheTopBarWithTheTopThreeAndWaitsWhileTheServerRefusesThem()
 	{
 		ArenaTests.IntoMainGameAtFloor12(player, 0);
+		// A refused rank, then a refused login: the mask goes and the arena stays shut.
+		string rank = URLCreate.GetRankUrl, login = URLCreate.LoginUrl;
+		URLCreate.GetRankUrl = URLCreate.CreateUser;
+		player.Run("click MainGameTitle/pk", "frames 30");
+		URLCreate.GetRankUrl = rank;
+		Assert.False(PlayCommands.Find("UI Root/SingleMask/mask").activeSelf);
+		URLCreate.LoginUrl = URLCreate.CreateUser;
+		player.Run("click MainGameTitle/pk", "frames 30");
+		URLCreate.LoginUrl = login;
+		Assert.Equal((false, null), (PlayCommands.Find("UI Root/SingleMask/mask").activeSelf, GameObject.Find("PKUIPanel")));
 		player.Run("click MainGameTitle/pk");
 		player.Until(() => GameObject.Find("PKUIPanel") != null);
 		player.Run("frames 30", "click PKUIPanel/pk", "frames 30");
