@@ -103,6 +103,10 @@ public class PKGameTitleCtrl : BaseUI
                 PKOverTimeManager.ShowPKOverTimeManager(this.transform.parent.gameObject);
 				Release();
 			}
+			else
+			{
+				Singleton<SceneManager>.ShareInstance.ChangeScene(UIDefine.Scene_Type_Enum.E_Main);
+			}
 		}
 	}
 	

@@ -92,6 +92,17 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Null(Find("PKTimePanel"));
 		player.Run("click PKOverTime/Click");
 		player.Until(() => TestPlayer.Scene == "MainGame");
+
+		// A refused result: back to the main game.
+		string over = URLCreate.OverPK;
+		URLCreate.OverPK = URLCreate.CreateUser;
+		player.Run("frames 30");
+		EnterArena(player);
+		player.Run("click PKUIPanel/pk");
+		player.Until(() => TestPlayer.Scene == "PK");
+		player.Run("frames 600");
+		player.Until(() => TestPlayer.Scene == "MainGame");
+		URLCreate.OverPK = over;
 	}
 
 	[Fact]
