@@ -103,7 +103,7 @@ public class HttpEvent
             int maxIndex = _params.Count;
             foreach (KeyValuePair<string, string> kv in _params)
             {
-                url += kv.Key + "=" + kv.Value;
+                url += kv.Key + "=" + System.Uri.EscapeDataString(kv.Value);
                 if (cur != maxIndex - 1)
                 {
                     url += "&";
@@ -130,7 +130,7 @@ public class HttpEvent
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
-            if (_errorAction != null)
+            if (_errorAction != null && _eventState == HttpEvent_State_Enum.E_Ing)
             {
                 this._errorAction(_handlerId);
             }
@@ -146,6 +146,7 @@ public class HttpEvent
             }
         }
 
+        www.Dispose();
         _eventState = HttpEvent_State_Enum.E_Over;
     }
 
@@ -176,7 +177,7 @@ public class HttpEvent
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
         {
-            if (_errorAction != null)
+            if (_errorAction != null && _eventState == HttpEvent_State_Enum.E_Ing)
             {
                 this._errorAction(_handlerId);
             }
@@ -191,6 +192,7 @@ public class HttpEvent
                 }
             }
         }
+        www.Dispose();
         _eventState = HttpEvent_State_Enum.E_Over;
     }
 

@@ -21,7 +21,7 @@ public class LoginPanelCtrl : BaseUI
             dic.Add("loginName", info.loginName);
             dic.Add("password", info.password);
 
-            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Get, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 2);
+            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 2);
             MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEevent);
             Openning.ShareInstance._mask.SetActive(true);
         }
@@ -38,7 +38,7 @@ public class LoginPanelCtrl : BaseUI
             dic.Add("loginName", account);
             dic.Add("password", password);
 
-            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Get, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 1);
+            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 1);
             MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEevent);
         }
     }

@@ -61,6 +61,8 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 	{
 		string account = Unique();
 		Assert.True(NewAccount(account) >= 3000);
+		// A GET query's values reach the server as they were sent.
+		Assert.Equal(account + " &=é", JsonTools.ConvertJsonHttpPlayerRegister(First(Ask(URLCreate.CreateUser, Login(account + " &=é", "p w"), Http_Send_Enum.E_Get, -999))).loginName);
 		Dictionary<string, object> refusal = Ask(URLCreate.CreateUser, Login(account, "wrong"), Http_Send_Enum.E_Get, -999);
 		Assert.NotEqual("200", refusal["code"].ToString());
 		Assert.NotEmpty(refusal["message"].ToString());
@@ -130,6 +132,20 @@ public class ServerTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		HttpRankPlayer rank = JsonTools.ConvertJsonHttpRankPlayer(First(Ask(URLCreate.GetRankUrl, new Dictionary<string, string>(), Http_Send_Enum.E_Get, ids[0])));
 		Assert.Equal((1, 1, 20, 1, 1), (rank.rankLv, rank.srankLv, rank.point, rank.win, rank.rankId));
 		Assert.Equal(ids[0], JsonTools.ConvertJsonHttpPlayerLogin(First(Ask(URLCreate.Top3, new Dictionary<string, string>(), Http_Send_Enum.E_Post, ids[0]))).userId);
+	}
+
+	[Fact]
+	public void ARequestThatTimesOutIsNotAlsoReportedAsAnError()
+	{
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		List<string> calls = new List<string>();
+		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(new HttpEvent("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/", new Dictionary<string, string>(),
+			Http_Send_Enum.E_Post, (h, text) => calls.Add("answer"), h => calls.Add("timeout"), h => calls.Add("error"), -999, 1));
+		for (int i = 0; i < 300 && calls.Count == 0; i++) EngineHost.Frame();
+		silent.Stop();
+		for (int i = 0; i < 40; i++) { EngineHost.Frame(); Thread.Sleep(25); }
+		Assert.Equal(new[] { "timeout" }, calls);
 	}
 
 	// ---- helpers ----
