@@ -153,7 +153,7 @@ public class PKOverTimeManager : BaseUI
                 Tags.point1--;
                 if (Tags.point1 < 0)
                 {
-                    Tags.point1 = 0;
+                    Tags.point1 = 95;
                     Tags.srankLv1--;
                     if (Tags.srankLv1 < 1)
                     {

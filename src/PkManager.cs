@@ -283,10 +283,8 @@ public class PkManager : MonoBehaviour {
             _doTime -= Time.deltaTime;
             if (_type == 0) {
                 if (_tempColor != _endColor) {
-                    // The lerp factor is deltaTime times _speed from the start colour, not from
-                    // the current one, so _tempColor may never exactly equal _endColor and may
-                    // never switch direction.
-                    _tempColor = Color.Lerp (_startColor, _endColor, Time.deltaTime * _speed);
+                    // Each frame moves the current colour by deltaTime times _speed towards the end colour.
+                    _tempColor = Color.Lerp (_tempColor, _endColor, Time.deltaTime * _speed);
                     _renderer.sharedMaterial.color = _tempColor;
                 } else {
                     _type = 1;
@@ -294,7 +292,7 @@ public class PkManager : MonoBehaviour {
                 }
             } else {
                 if (_tempColor != _startColor) {
-                    _tempColor = Color.Lerp (_endColor, _startColor, Time.deltaTime * _speed);
+                    _tempColor = Color.Lerp (_tempColor, _startColor, Time.deltaTime * _speed);
                     _renderer.sharedMaterial.color = _tempColor;
                 } else {
                     _type = 0;
