@@ -179,14 +179,20 @@ public class HeroUIManager : BaseUI
 
     }
 
+    private bool gridStale;
+
     public void MessageFarmerCreate(MessageInfo mess)
     {
-        // Updates are skipped while the panel is hidden; OnEnable refreshes only the coin label
-        // when it is shown again.
+        // Updates are skipped while the panel is hidden; OnEnable rebuilds the grid when it is
+        // shown again.
         if (this.gameObject.activeSelf == true)
         {
             UpDataGrid();
             UpdateDpsSelf();
+        }
+        else
+        {
+            gridStale = true;
         }
     }
 
@@ -318,6 +324,12 @@ public class HeroUIManager : BaseUI
     {
         if (_labelGold != null)
             _labelGold.text = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0").ToHeString();
+        if (gridStale)
+        {
+            gridStale = false;
+            UpDataGrid();
+            UpdateDpsSelf();
+        }
     }
     public void OpenHeroConfigureUI()
     {

@@ -55,9 +55,12 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Run("frames 20", "click " + hero + "/upgrade", "frames 20");
 		Assert.Equal("200", Label(hero + "/lv"));
 		// Max on hero 12, the second row: its effect is placed on the hero in the field, and the levels are paid for.
+		// It is made while the leader tab is shown, and its row is there when the heroes come back.
 		Player.heroconfig = "1,12";
+		Run("click MainGameUI/bar/btngrid/1", "frames 10");
 		GameManager.MGameData.UpdateFarmerCreate(12, 1);
 		GameManager.MGameData.UpdateFarmerLevel(12, 1);
+		Run("click MainGameUI/bar/btngrid/2", "frames 10");
 		BigInteger coins = Player.coin;
 		Run("frames 20", "click " + hero + "#2/upgrade", "frames 20");
 		Assert.Equal(100, Db.MDyFarmerDB.GetObjectByID(12).level);
