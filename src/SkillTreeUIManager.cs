@@ -208,6 +208,8 @@ public class SkillTreeUIManager : BaseUI
 		MonoSingleton<GameListener>.ShareInstance.SubDiamond(100);
 		MonoSingleton<DBManager>.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
 		GameManager.MGameData.UpdateSkillTree();
+		// Rebuilt from the gear, so talent 30's factor on it goes with the talent.
+		MonoSingleton<DBManager>.ShareInstance.MDyEquipmentDB.UpdateTempValue();
 		MonoSingleton<GameInput>.ShareInstance.UpdateSkillData();
 		MainGameTitleManager.ShareInstance.UpdateSkillTreeUIReminder();
 

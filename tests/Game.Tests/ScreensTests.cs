@@ -168,6 +168,16 @@ public class ScreensTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Equal((1, 900), (Player.skillpoint, Player.diamond));
 		Assert.Null(GameManager.MGameData.GetHaveSkillTree(1));
 		Assert.Equal("1[FFEA47]个技能点可用", Label("SkillTreeUI/skillpoint"));
+		// Talent 30 doubles the worn gear's bonus as the game starts with it; a reset takes that back.
+		Db.MDyEquipmentDB.Insert(new DyEquipment { st_id = 5, level = 1, count = 1, isequiped = true });
+		Db.MDyEquipmentDB.UpdateTempValue();
+		float gear = Db.MDyEquipmentDB._allAttackValue;
+		Db.MDySkillTreeDB.Insert(new DySkillTree { st_id = 30 });
+		GameManager.MGameData.UpdateSkillTree();
+		Db.MDyEquipmentDB.UpdateTempValue();
+		Assert.Equal(gear * 2, Db.MDyEquipmentDB._allAttackValue);
+		Run("click SkillTreeUI/close", "frames 1", "click MainGameTitle/top/SkillTree", "frames 1", "click SkillTreeUI/resetbtn", "frames 1");
+		Assert.Equal(gear, Db.MDyEquipmentDB._allAttackValue);
 	}
 
 	[Fact]
