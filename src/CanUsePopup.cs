@@ -91,11 +91,11 @@ public class CanUsePopup : BaseUI
 
                 if (DBManager.ShareInstance.MDySkillTreeDB.GetDySkillTreeByStID(21) != null)
                 {
-                    desc = "无法覆盖更强力的罐头Buff!\n" + stCanBuff.desc + "\n" + (stCan.lefttime * 2 >= 60 * 60 ? stCan.lefttime * 2 / (60 * 60) + "小时" : stCan.lefttime * 2 / 60 + "分钟");
+                    desc = "无法覆盖更强力的罐头Buff!\n" + stCanBuff.desc + "\n" + (stCanBuff.lefttime * 2 >= 60 * 60 ? stCanBuff.lefttime * 2 / (60 * 60) + "小时" : stCanBuff.lefttime * 2 / 60 + "分钟");
                 }
                 else
                 {
-                    desc = "无法覆盖更强力的罐头Buff!\n" + stCanBuff.desc + "\n" + (stCan.lefttime >= 60 * 60 ? stCan.lefttime / (60 * 60) + "小时" : stCan.lefttime / 60 + "分钟");
+                    desc = "无法覆盖更强力的罐头Buff!\n" + stCanBuff.desc + "\n" + (stCanBuff.lefttime >= 60 * 60 ? stCanBuff.lefttime / (60 * 60) + "小时" : stCanBuff.lefttime / 60 + "分钟");
                 }
             }
         }
