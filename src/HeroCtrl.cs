@@ -58,15 +58,15 @@ public class HeroCtrl : BaseUI {
 	}
 
 	/// <summary>
-	/// Cached price and dps for the selected step count. When heroChangeLv equals MaxCountUI it
-	/// returns early and keeps whatever strings were cached before, so dpsHeString can still hold
-	/// an older value.
+	/// Cached price and dps for the selected step count. When heroChangeLv equals MaxCountUI they
+	/// cover one level, which is what UpdateInfo shows when no step is affordable.
 	/// </summary>
 	void UpdateDPSAndPrice(){
 		int num = MonoSingleton<BoardData>.ShareInstance.heroChangeLv; 
 		int nowLevel = GameManager.MGameData.GetFarmerCacheLevel (stFarmer.id);
 		if (MonoSingleton<BoardData>.ShareInstance.heroChangeLv == MonoSingleton<BoardData>.ShareInstance.MaxCountUI) {
-			return;
+			price = GameManager.MGameData.GetFarmerAllCoinByLevel (stFarmer.id, nowLevel, nowLevel + 1, stFarmer.quality);
+			dps = GameManager.MGameData.GetFarmerAddDPSByLevel (stFarmer.id, nowLevel, nowLevel + 1, stFarmer.quality);
 		} else {
 			// Both values cover the range from nowLevel to nowLevel + num; with num 10 at level 5
 			// that is levels 5 through 15.
