@@ -410,9 +410,7 @@ public class LevelRankListManager : BaseUI
 					farmer = new DyFarmer();
 					farmer.st_id = signId;
 					farmer.level = 1;
-					// A newly inserted hero starts with count 1 whatever signCount is. Later
-					// grants add signCount.
-					farmer.count = 1;
+					farmer.count = signCount;
 					MonoSingleton<DBManager>.ShareInstance.MDyFarmerDB.Insert(farmer);
 				}
 				else
@@ -434,12 +432,12 @@ public class LevelRankListManager : BaseUI
 				MonoSingleton<DBManager>.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
 				break;
 			case 8:
-				DyCan dycan = DBManager.ShareInstance.MDyCanDB.GetObjectByID(signId);
+				DyCan dycan = DBManager.ShareInstance.MDyCanDB.GetDyCanByStID(signId);
 				if (dycan == null)
 				{
 					dycan = new DyCan();
 					dycan.level = 1;
-					dycan.num = 1;
+					dycan.num = signCount;
 					dycan.st_id = signId;
 					DBManager.ShareInstance.MDyCanDB.Insert(dycan);
 				}
