@@ -151,8 +151,10 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Equal(("领取成功", diamond + 500), (TestPlayer.Label("InfoPopup(Clone)/desc"), Info.diamond));
 		Assert.Null(Find("LevelRankUIPanel(Clone)/btn"));
 
-		player.Run("click InfoPopup(Clone)/close", "click LevelRankUIPanel(Clone)/close", "frames 2", "click MainGameTitle/ranklist", "frames 30",
-			"click LevelRankUIPanel(Clone)/btn");
+		player.Run("click InfoPopup(Clone)/close", "click LevelRankUIPanel(Clone)/close", "frames 2", "click MainGameTitle/ranklist");
+		player.Until(() => Find("LevelRankUIPanel(Clone)/selfIndex") != null && TestPlayer.Label("LevelRankUIPanel(Clone)/selfIndex") == "我的排名:1"
+			&& Find("LevelRankUIPanel(Clone)/rewards/grid").transform.childCount > 0);
+		player.Run("click LevelRankUIPanel(Clone)/btn");
 		player.Until(() => Find("InfoPopup(Clone)") != null);
 		Assert.Equal(("本赛季奖励已领取", diamond + 500), (TestPlayer.Label("InfoPopup(Clone)/desc"), Info.diamond));
 
@@ -164,7 +166,9 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.Null(Find("LevelRankUIPanel(Clone)"));
 		// A refused list: the claim waits for the player's rank and sends nothing.
 		URLCreate.RankList = URLCreate.CreateUser;
-		player.Run("click MainGameTitle/ranklist", "frames 30", "click LevelRankUIPanel(Clone)/btn", "frames 30");
+		player.Run("click MainGameTitle/ranklist");
+		player.Until(() => Find("LevelRankUIPanel(Clone)/rewards/grid")?.transform.childCount > 0);
+		player.Run("frames 30", "click LevelRankUIPanel(Clone)/btn", "frames 30");
 		URLCreate.RankList = list;
 		Assert.Null(Find("InfoPopup(Clone)"));
 	}
@@ -187,13 +191,14 @@ public class ArenaEntryTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		// A refused rank, then a refused login: the mask goes and the arena stays shut.
 		string rank = URLCreate.GetRankUrl, login = URLCreate.LoginUrl;
 		URLCreate.GetRankUrl = URLCreate.CreateUser;
-		player.Run("click MainGameTitle/pk", "frames 30");
+		player.Run("click MainGameTitle/pk");
+		player.Until(() => !PlayCommands.Find("UI Root/SingleMask/mask").activeSelf);
 		URLCreate.GetRankUrl = rank;
-		Assert.False(PlayCommands.Find("UI Root/SingleMask/mask").activeSelf);
 		URLCreate.LoginUrl = URLCreate.CreateUser;
-		player.Run("click MainGameTitle/pk", "frames 30");
+		player.Run("click MainGameTitle/pk");
+		player.Until(() => !PlayCommands.Find("UI Root/SingleMask/mask").activeSelf);
 		URLCreate.LoginUrl = login;
-		Assert.Equal((false, null), (PlayCommands.Find("UI Root/SingleMask/mask").activeSelf, GameObject.Find("PKUIPanel")));
+		Assert.Null(GameObject.Find("PKUIPanel"));
 		player.Run("click MainGameTitle/pk");
 		player.Until(() => GameObject.Find("PKUIPanel") != null);
 		player.Run("frames 30", "click PKUIPanel/pk", "frames 30");
