@@ -65,14 +65,12 @@ public class HeroCtrl : BaseUI {
 		int num = MonoSingleton<BoardData>.ShareInstance.heroChangeLv; 
 		int nowLevel = GameManager.MGameData.GetFarmerCacheLevel (stFarmer.id);
 		if (MonoSingleton<BoardData>.ShareInstance.heroChangeLv == MonoSingleton<BoardData>.ShareInstance.MaxCountUI) {
-			price = GameManager.MGameData.GetFarmerAllCoinByLevel (stFarmer.id, nowLevel, nowLevel + 1, stFarmer.quality);
-			dps = GameManager.MGameData.GetFarmerAddDPSByLevel (stFarmer.id, nowLevel, nowLevel + 1, stFarmer.quality);
-		} else {
-			// Both values cover the range from nowLevel to nowLevel + num; with num 10 at level 5
-			// that is levels 5 through 15.
-			price = GameManager.MGameData.GetFarmerAllCoinByLevel (stFarmer.id, nowLevel, nowLevel + num, stFarmer.quality);
-			dps = GameManager.MGameData.GetFarmerAddDPSByLevel (stFarmer.id, nowLevel, nowLevel + num, stFarmer.quality);
+			num = 1;
 		}
+		// Both values cover the range from nowLevel to nowLevel + num; with num 10 at level 5
+		// that is levels 5 through 15.
+		price = GameManager.MGameData.GetFarmerAllCoinByLevel (stFarmer.id, nowLevel, nowLevel + num, stFarmer.quality);
+		dps = GameManager.MGameData.GetFarmerAddDPSByLevel (stFarmer.id, nowLevel, nowLevel + num, stFarmer.quality);
 
 		priceHeString = new BigNumber (price.ToString ()).ToHeString ();
 		dpsHeString = new BigNumber (dps.ToString ()).ToHeString ();
