@@ -467,7 +467,7 @@ public static class Tools
             NumberInfo v = new NumberInfo(1d);
             for (int i = 0; i < level1; i++)
             {
-                v *= new NumberInfo(1.5700000524520874);
+                v *= new NumberInfo(1.57f);
             }
             NumberInfo mNum = new NumberInfo(32d);
             v *= mNum;
@@ -480,7 +480,7 @@ public static class Tools
             NumberInfo v1 = new NumberInfo(1d);
             for (int i = 0; i < level1; i++)
             {
-                v1 *= new NumberInfo(1.5700000524520874);
+                v1 *= new NumberInfo(1.57f);
             }
             NumberInfo mNum1 = new NumberInfo(32d);
             v1 *= mNum1;
@@ -490,7 +490,7 @@ public static class Tools
             NumberInfo v2 = new NumberInfo(1d);
             for (int i = 0; i < level2; i++)
             {
-                v2 *= new NumberInfo(1.7000000476837158);
+                v2 *= new NumberInfo(1.7f);
             }
 
             NumberInfo v3 = v1 * v2;
@@ -519,7 +519,7 @@ public static class Tools
             NumberInfo v = new NumberInfo(1d);
             for (int i = 0; i < level1; i++)
             {
-                v *= new NumberInfo(1.6200000047683716);
+                v *= new NumberInfo(1.62f);
             }
             NumberInfo mNum = new NumberInfo(32d);
             v *= mNum;
@@ -532,7 +532,7 @@ public static class Tools
             NumberInfo v1 = new NumberInfo(1d);
             for (int i = 0; i < level1; i++)
             {
-                v1 *= new NumberInfo(1.6200000047683716);
+                v1 *= new NumberInfo(1.62f);
             }
             NumberInfo mNum1 = new NumberInfo(32d);
             v1 *= mNum1;
@@ -540,7 +540,7 @@ public static class Tools
             NumberInfo v2 = new NumberInfo(1d);
             for (int i = 0; i < level2; i++)
             {
-                v2 *= new NumberInfo(1.9199999570846558);
+                v2 *= new NumberInfo(1.92f);
             }
 
             NumberInfo v3 = v1 * v2;
@@ -730,8 +730,7 @@ public static class Tools
     {
         // Returns degrees counterclockwise from +X, in the range -180 to 180. For example, (0, 1)
         // gives 90.
-        float tt = Mathf.Atan2(point.y, point.x) * Mathf.Rad2Deg;
-        return tt;
+        return Mathf.Atan2(point.y, point.x) * Mathf.Rad2Deg;
     }
 
     /// <summary>
