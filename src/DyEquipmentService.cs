@@ -112,7 +112,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The physic hero add value.</returns>
 	private float GetPhysicHeroAddValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (1);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_PhysicHeroValue);
 		return GetEquipAddValueOne (equips);
 	}
 
@@ -122,7 +122,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The magic hero add value.</returns>
 	private float GetMagicHeroAddValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (2);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_MagicHeroValue);
 		return GetEquipAddValueOne (equips);
 	}
 	/// <summary>
@@ -131,7 +131,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The coin add value.</returns>
 	private float GetCoinAddValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (3);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_CoinAddValue);
 		return GetEquipAddValueOne (equips);
 	}
 	/// <summary>
@@ -140,7 +140,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The all hero add value.</returns>
 	private float GetAllHeroAddValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (4);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_AllHeroValue);
 		return GetEquipAddValueOne (equips);
 	}
 	/// <summary>
@@ -149,7 +149,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The all attack value.</returns>
 	private float GetAllAttackValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (5);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_AllAttackValue);
 		return GetEquipAddValueOne (equips);
 	}
 	/// <summary>
@@ -158,7 +158,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The click attack value.</returns>
 	private float GetClickAttackValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (6);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_ClickAttackValue);
 		return GetEquipAddValueOne (equips);
 	}
 	/// <summary>
@@ -167,7 +167,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The hp sub.</returns>
 	private float GetHpSub ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (7);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_HpSub);
 		if (equips == null || equips.Count == 0) {
 			return 1;
 		}
@@ -186,7 +186,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The skill time sub.</returns>
 	private float GetSkillTimeSub ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (8);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_SkillTimeSub);
 		if (equips == null || equips.Count == 0) {
 			return 0;
 		}
@@ -203,7 +203,7 @@ public class DyEquipmentService : BaseService<DyEquipment>
 	/// <returns>The critical value.</returns>
 	private float GetCriticalValue ()
 	{
-		List<DyEquipment> equips = GetValuesByBuff (9);
+		List<DyEquipment> equips = GetValuesByBuff ((int)UpdateEquip_Enum.E_CriticalValue);
 		if (equips == null || equips.Count == 0) {
 			return 0;
 		}
