@@ -43,8 +43,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 
@@ -56,8 +55,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 	/// <summary>
@@ -73,8 +71,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 	/// <summary>
@@ -89,8 +86,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 	/// <summary>
@@ -105,8 +101,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 	/// <summary>
@@ -121,8 +116,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value;
-		return value;
+		return stCan.value;
 	}
 
 	/// <summary>
@@ -141,8 +135,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		// The skill-tree factor applies to the enhance values only, not to the plain buff getters
 		// above.
 		float ff = GameManager.MGameData.GetCanDoubleEffectSkillTree ();
-		float value = stCan.value * 100 * ff;
-		return value;
+		return stCan.value * 100 * ff;
 	}
 
 	public float Get10Coin ()
@@ -154,8 +147,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
 		float ff = GameManager.MGameData.GetCanDoubleEffectSkillTree ();
-		float value = stCan.value * 100 * ff;
-		return value;
+		return stCan.value * 100 * ff;
 	}
 
 	/// <summary>
@@ -169,8 +161,7 @@ public class DyCanBuffService : BaseService<DyCanBuff>
 		}
 		DyCanBuff dycanBuff = list [0];
 		StCan stCan = MonoSingleton<DBManager>.ShareInstance.MStCanDB.GetObjectByID (dycanBuff.st_id);
-		float value = stCan.value * 100f;
-		return value;
+		return stCan.value * 100f;
 	}
 
 
