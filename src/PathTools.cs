@@ -24,7 +24,7 @@ public class PathTools
     /// <summary>
     /// 剧情UI
     /// </summary>
-    public static string PathStore = "UI/Story/";
+    public static string PathStory = "UI/Story/";
 
     /// <summary>
     /// 探索发现UI
@@ -99,7 +99,7 @@ public class PathTools
                 break;
             case UIDefine.UI_Type_Enum.E_Login:
                 // The login screen lives under the Story folder.
-                str = PathStore + "LoginPanel";
+                str = PathStory + "LoginPanel";
                 break;
             case UIDefine.UI_Type_Enum.E_SignTask:
                 str = PathMainGame + "SignUIPanel";
