@@ -63,25 +63,25 @@ public class BaseHeroCtrl : MonoBehaviour {
 			current_Farmer_Type = value;
 		   // Only the last decimal digit picks the projectile, so types 3, 13 and 23 share one
 		   // ball; a last digit of 0 falls to the final branch.
-		   int nn = (int)current_Farmer_Type;
-		   if (nn % 10 == 1) {
+		   int typeNumber = (int)current_Farmer_Type;
+		   if (typeNumber % 10 == 1) {
 			   _ballPoolType = Pool_Type_Enum.E_BallLuffy;
-		   }else if (nn % 10 == 2) {
+		   }else if (typeNumber % 10 == 2) {
 			   _ballPoolType = Pool_Type_Enum.E_BallSuperMan;
-		   }else if (nn % 10 == 3) {
+		   }else if (typeNumber % 10 == 3) {
 			   _ballPoolType = Pool_Type_Enum.E_BallSakuragi;
-		   }else if (nn % 10 == 4) {
+		   }else if (typeNumber % 10 == 4) {
 			   _ballPoolType = Pool_Type_Enum.E_BallOnePunchMan;
-		   }else if (nn % 10 == 5) {
+		   }else if (typeNumber % 10 == 5) {
 			   _ballPoolType = Pool_Type_Enum.E_BallGaren;
-		   }else if (nn % 10 == 6) {
+		   }else if (typeNumber % 10 == 6) {
 			   _ballPoolType = Pool_Type_Enum.E_BallAce;
-		   }else if (nn % 10 == 7) {
+		   }else if (typeNumber % 10 == 7) {
 			   _ballPoolType = Pool_Type_Enum.E_BallTurkey;
-		   }else if (nn % 10 == 8) {
+		   }else if (typeNumber % 10 == 8) {
 			   _ballPoolType = Pool_Type_Enum.E_BallOutman;
 		   }
-		   else if (nn % 10 == 9) {
+		   else if (typeNumber % 10 == 9) {
 			   _ballPoolType = Pool_Type_Enum.E_BallRyoma;
 		   }
 		   else{
@@ -107,12 +107,12 @@ public class BaseHeroCtrl : MonoBehaviour {
 	/// faces -120 degrees because 12 is even.
 	/// </summary>
 	public static GameObject CreateFarmer(Farmer_Type farmerType,Vector3 point) {
-        int ye= (int)farmerType;
-        string path = "Farmer/hero" + ye;
+        int typeNumber = (int)farmerType;
+        string path = "Farmer/hero" + typeNumber;
         GameObject farmer = ResourceManager.ShareInstance.LoadSyncInstantiate(path, point) as GameObject;
 		farmer.transform.parent = GameManager.ShareInstance.MFarmerRoot.transform;
 		farmer.transform.localScale = Vector3.one;
-        if (ye % 2 == 0) {
+        if (typeNumber % 2 == 0) {
 			farmer.transform.rotation = Quaternion.Euler(_right);
 		}else {
 			farmer.transform.rotation = Quaternion.Euler(_left);
@@ -195,7 +195,6 @@ public class BaseHeroCtrl : MonoBehaviour {
 	IEnumerator CalcHitZombie(float time) {
 		yield return new WaitForSeconds(time);
 		  targets.Clear();
-		  targets.Clear();
 	}
 	
 	/// <summary>
@@ -231,25 +230,24 @@ public class BaseHeroCtrl : MonoBehaviour {
 	
 	public void ShowBall() {
         MonoSingleton<MusicProxyManager>.ShareInstance.PlayHeroAttack(_attackType);
-		Vector3 p = Vector3.zero;
-        p = _center.transform.position;
+		Vector3 p = _center.transform.position;
         GameObject b= GameObjectPool.ShareInstance.Create(_ballPoolType);
 		b.transform.localPosition = p;
 		// One extra tier every five levels, capped at 20: level 1 gives 1, level 12 gives 3, level
 		// 95 and up give 20.
-		int pooltype=1+MLevel/5;
-		if (pooltype > 20) {
-			pooltype = 20;
+		int maxCount=1+MLevel/5;
+		if (maxCount > 20) {
+			maxCount = 20;
 		}
 
 		ShootObject stone = b.GetComponent<ShootObject>();
-		int ye= (int)current_Farmer_Type;
+		int typeNumber = (int)current_Farmer_Type;
 		
 		// First Init argument follows the same even/odd rule as the facing set in CreateFarmer.
-		if (ye % 2 == 0) {
-			stone.Init(1,target, GetSkillDamage(),current_Farmer_Type,pooltype,_ballPoolType);
+		if (typeNumber % 2 == 0) {
+			stone.Init(1,target, GetSkillDamage(),current_Farmer_Type,maxCount,_ballPoolType);
 		}else {
-			stone.Init(0,target, GetSkillDamage(),current_Farmer_Type,pooltype,_ballPoolType);
+			stone.Init(0,target, GetSkillDamage(),current_Farmer_Type,maxCount,_ballPoolType);
 		}
 	}
 	

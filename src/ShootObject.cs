@@ -106,18 +106,18 @@ public class ShootObject : MonoBehaviour {
         {
             _zBoss.GetDamage(_damage, _farmerType);
         }
-        ZBossPK _zBoendingss = _target.GetComponent<ZBossPK>();
-		if (_zBoendingss != null) {
-			_zBoendingss.Damage (_damage);
+        ZBossPK _zBossPK = _target.GetComponent<ZBossPK>();
+		if (_zBossPK != null) {
+			_zBossPK.Damage (_damage);
 
 			// The number is drawn beside the hero that fired, found by the shooter's name "1" or
 			// "2".
 			if (_from.name.Equals ("1")) {
 				GameObjectPool.ShareInstance.CreateFont (
-					PkManager.ShareInstance._hero1.transform.position + new Vector3 (0.5f, 0.8f, 0), this._fontType, ((new BigNumber (_damage.ToString ()))).ToHeString ());
+					PkManager.ShareInstance._hero1.transform.position + new Vector3 (0.5f, 0.8f, 0), this._fontType, new BigNumber (_damage.ToString ()).ToHeString ());
 			} else if (_from.name.Equals ("2")) {
 				GameObjectPool.ShareInstance.CreateFont (
-					PkManager.ShareInstance._hero2.transform.position + new Vector3 (-0.5f, 0.8f, 0), this._fontType, ((new BigNumber (_damage.ToString ()))).ToHeString ());
+					PkManager.ShareInstance._hero2.transform.position + new Vector3 (-0.5f, 0.8f, 0), this._fontType, new BigNumber (_damage.ToString ()).ToHeString ());
 			}
 		}
 
