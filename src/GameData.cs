@@ -1142,8 +1142,8 @@ public class GameData
             // protect that earlier line. Level 0 means the hero is not owned and adds nothing.
             if (tempDyFarmer != null && tempDyFarmer.level != 0)
             {
-                BigInteger tempippsb = GameManager.MGameData.GetFarmerDPSByLevel(tempDyFarmer.st_id, tempDyFarmer.level, tempStFarmer.quality);
-                BigNumber tempippnb = new BigNumber(tempippsb.ToString() + ".0");
+                BigInteger baseDps = GameManager.MGameData.GetFarmerDPSByLevel(tempDyFarmer.st_id, tempDyFarmer.level, tempStFarmer.quality);
+                BigNumber baseDpsNumber = new BigNumber(baseDps.ToString() + ".0");
                 float hsd = 0;
 
                 //计算该英雄总dps
@@ -1195,7 +1195,7 @@ public class GameData
                 }
                 //重复获得的英雄增加全伤害
                 rate += otherHeroValue;
-                BigNumber tempReval = tempippnb * new BigNumber(rate.ToString());
+                BigNumber tempReval = baseDpsNumber * new BigNumber(rate.ToString());
 
                 allHeroDps += tempReval;
             }
@@ -1233,8 +1233,8 @@ public class GameData
             StFarmer tempStFarmer = DBManager.ShareInstance.MStFarmerDB.GetObjectByID(tempDyFarmer.st_id);
             if (tempDyFarmer != null && tempDyFarmer.level != 0)
             {
-                BigInteger tempippsb = GameManager.MGameData.GetFarmerDPSByLevel(tempDyFarmer.st_id, tempDyFarmer.level, tempStFarmer.quality);
-                BigNumber tempippnb = new BigNumber(tempippsb.ToString() + ".0");
+                BigInteger baseDps = GameManager.MGameData.GetFarmerDPSByLevel(tempDyFarmer.st_id, tempDyFarmer.level, tempStFarmer.quality);
+                BigNumber baseDpsNumber = new BigNumber(baseDps.ToString() + ".0");
 
                 float hsd = 0;
                 if (tempStFarmer.type.Equals("物理"))
@@ -1282,7 +1282,7 @@ public class GameData
 				}
 
                 rate += otherHeroValue;
-                BigNumber tempReval = tempippnb * new BigNumber(rate.ToString());
+                BigNumber tempReval = baseDpsNumber * new BigNumber(rate.ToString());
                 allHeroDps += tempReval;
                 // Add throws if two listed farmer rows share the same static id.
                 tempHeroDps.Add(tempStFarmer.id, tempReval);
@@ -1293,9 +1293,9 @@ public class GameData
         {
             // Appending ".01" to both values keeps the divisor above zero when the total dps is
             // zero. Each share is this hero's dps divided by the whole team's dps.
-            BigNumber bg = new BigNumber(item.Value.ToIntString() + ".01");
-            BigNumber ak = new BigNumber(dps.ToIntString() + ".01");
-            float lv = float.Parse((bg / ak).ToString());
+            BigNumber heroDps = new BigNumber(item.Value.ToIntString() + ".01");
+            BigNumber teamDps = new BigNumber(dps.ToIntString() + ".01");
+            float lv = float.Parse((heroDps / teamDps).ToString());
             attackLvs.Add(item.Key, lv);
         }
         return allHeroDps;
@@ -1312,42 +1312,42 @@ public class GameData
     /// <param name="nowLevel">Now level.</param>
     public void AutoUnLockLeaderSkill(int oldlevel, int nowLevel)
     {
-        bool flag = false;
+        bool crossed = false;
         int skilltype = 0;
         // The else-if chain records only the lowest threshold crossed for the popup type. The loop
         // below still unlocks every skill whose unlock level has been reached.
         if (oldlevel < 5 && nowLevel >= 5)
         {
-            flag = true;
+            crossed = true;
             skilltype = 2;
         }
         else if (oldlevel < 20 && nowLevel >= 20)
         {
-            flag = true;
+            crossed = true;
             skilltype = 3;
         }
         else if (oldlevel < 50 && nowLevel >= 50)
         {
-            flag = true;
+            crossed = true;
             skilltype = 4;
         }
         else if (oldlevel < 80 && nowLevel >= 80)
         {
-            flag = true;
+            crossed = true;
             skilltype = 5;
         }
         else if (oldlevel < 120 && nowLevel >= 120)
         {
-            flag = true;
+            crossed = true;
             skilltype = 6;
         }
         else if (oldlevel < 150 && nowLevel >= 150)
         {
-            flag = true;
+            crossed = true;
             skilltype = 7;
         }
 
-        if (flag)
+        if (crossed)
         {
             // This expects the dynamic leader-skill rows for ids 2 to 7 to exist already. A
             // missing row fails on the level assignment.

@@ -284,7 +284,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
                 float f2 = GameManager.MGameData.GetLeaderAttackSkillTree();
 
-                f1 *= (f2);//攻击倍率
+                f1 *= f2;//攻击倍率
 
 
 
@@ -1330,11 +1330,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
         // The three sources are multiplied, not added, so any of them at zero makes the whole
         // pickup multiplier zero.
-        float finalP = pickupCoinValue * cans * artifactCoinAddValue;
-
-
-
-        return finalP;
+        return pickupCoinValue * cans * artifactCoinAddValue;
 
     }
 
@@ -1386,9 +1382,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
     private float CalcSkillTree() {
 
-        float valueskill = GameManager.MGameData.GetClickSkillTree();
-
-        return valueskill;
+        return GameManager.MGameData.GetClickSkillTree();
 
     }
 
@@ -1482,7 +1476,7 @@ public class GameInput : MonoSingleton<GameInput> {
 
         if (skillTreeV != 0) {
 
-            v += new BigNumber((skillTreeV).ToString());
+            v += new BigNumber(skillTreeV.ToString());
 
         }
 

@@ -254,7 +254,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
     }
     public void InitHeros(bool clear=false)
     {
-        Dictionary<int, StFarmer> kv = GameManager.MGameData.GetFarmerCache();
+        Dictionary<int, StFarmer> farmerCache = GameManager.MGameData.GetFarmerCache();
         if (string.IsNullOrEmpty(GameManager.MGameData.MPlayerInfo.heroconfig))
         {
             foreach (KeyValuePair<int, BaseHeroCtrl> kvs in _heros)
@@ -270,16 +270,16 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         List<int> nowKeys = new List<int>(_heros.Keys);
         for (int i = 0; i < nowKeys.Count; i++)
         {
-            bool find = true;
+            bool notInConfig = true;
             for (int j = 0; j < confs.Length; j++)
             {
                 int heroId = int.Parse(confs[j]);
                 if (heroId == nowKeys[i])
                 {
-                    find = false;
+                    notInConfig = false;
                 }
             }
-            if (find)
+            if (notInConfig)
             {
                 UnityEngine.Object.Destroy(_heros[nowKeys[i]].gameObject);
                 _heros.Remove(nowKeys[i]);
@@ -290,7 +290,7 @@ public class GameLogin3D : MonoSingleton<GameLogin3D>
         {
             int heroId = int.Parse(confs[i]);
             int indexPoint = i;
-            StFarmer farmer = kv[heroId];
+            StFarmer farmer = farmerCache[heroId];
             if (_heros.ContainsKey(heroId))
             {
                 DebugEx.Log("已经存在该英雄!");
