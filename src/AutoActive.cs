@@ -5,7 +5,7 @@ using UnityEngine;
 public class AutoActive : MonoBehaviour {
 
     public GameObject Hide;
-    public float a = 1;
+    public float delayTime = 1;
 	// Use this for initialization
 	void Start ()
     {
@@ -13,7 +13,7 @@ public class AutoActive : MonoBehaviour {
 	}
     IEnumerator hide()
     {
-        yield return new WaitForSeconds(a);
+        yield return new WaitForSeconds(delayTime);
         Hide.SetActive(true);
     }
 }

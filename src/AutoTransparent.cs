@@ -10,7 +10,7 @@ public class AutoTransparent : MonoBehaviour {
 
     bool isOK;
 
-    Color orginalColor;
+    Color originalColor;
 
     public float alpha = 1;
 
@@ -19,8 +19,8 @@ public class AutoTransparent : MonoBehaviour {
     IEnumerator Start()
     {
         material = GetComponentInChildren<MeshRenderer>().material;
-        orginalColor = material.GetColor("_TintColor");
-        alpha = orginalColor.a;
+        originalColor = material.GetColor("_TintColor");
+        alpha = originalColor.a;
         yield return new WaitForSeconds(delayTime);
         isOK = true;
     }
@@ -38,7 +38,7 @@ public class AutoTransparent : MonoBehaviour {
                 Destroy(gameObject);
             }
 
-            material.SetColor("_TintColor", new Color(orginalColor.r, orginalColor.g, orginalColor.b, alpha));
+            material.SetColor("_TintColor", new Color(originalColor.r, originalColor.g, originalColor.b, alpha));
         }
     }
 }

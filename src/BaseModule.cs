@@ -91,12 +91,12 @@ public class BaseModule
     {
         // Strips the namespace, so A.B.X gives "X". A nested type keeps its "+" form, such as
         // "Outer+Inner".
-        string _key = GetType().ToString();
-        if (_key.Contains("."))
+        string key = GetType().ToString();
+        if (key.Contains("."))
         {
-            _key = _key.Substring(_key.LastIndexOf(".") + 1);
+            key = key.Substring(key.LastIndexOf(".") + 1);
         }
-        return _key;
+        return key;
     }
 
 }

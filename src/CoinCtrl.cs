@@ -7,7 +7,7 @@ public class CoinCtrl : BaseUI
 {
     //数字
     private BigInteger _showNumber;
-    public string sss = string.Empty;
+    public string showNumberText = string.Empty;
      
     private Rigidbody rigid;
     int count = 0;//计数碰撞地面的次数
@@ -38,7 +38,7 @@ public class CoinCtrl : BaseUI
         isMoving = false;
         Coin3DAnimation();
         curTime = Time.time;
-        sss = showNum.ToString();
+        showNumberText = showNum.ToString();
     }
 
 

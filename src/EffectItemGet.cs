@@ -34,10 +34,10 @@ public class EffectItemGet : BaseUI {
 
         GameObject go = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/EffectItemGet"));
         go.name = "EffectItemGet";
-        EffectItemGet tmp = go.GetComponent<EffectItemGet>();
-        tmp["name"].Set(name);
-        tmp["count"].Set("x" + count);
-        tmp.StartCoroutine(tmp.WaitClose());
+        EffectItemGet effect = go.GetComponent<EffectItemGet>();
+        effect["name"].Set(name);
+        effect["count"].Set("x" + count);
+        effect.StartCoroutine(effect.WaitClose());
         return go;
     }
 

@@ -8,9 +8,9 @@ public class GuHeroCtrl : MonoBehaviour {
 	public void SetLayer(int layer)
 	{
 		// GetComponentsInChildren includes this object itself, so the root is relayered too.
-		Transform[] color = gameObject.GetComponentsInChildren<Transform>();
-		for (int i=0;i<color.Length;i++)
-			color[i].gameObject.layer = layer;
+		Transform[] transforms = gameObject.GetComponentsInChildren<Transform>();
+		for (int i=0;i<transforms.Length;i++)
+			transforms[i].gameObject.layer = layer;
 	}
 	public void PlayAttackAnime()
 	{

@@ -75,10 +75,10 @@ public class GuManager : MonoBehaviour {
                     _subAngle = 0.02f;
 				}
 				_startAngle += _subAngle;
-				float a = Mathf.Cos (_startAngle);
+				float x = Mathf.Cos (_startAngle);
 				float z = Mathf.Sin (_startAngle);
 				// The camera circles at radius 2 around a point one unit above _point.
-				var pos = center + new Vector3 (a, 0, z)*2;
+				var pos = center + new Vector3 (x, 0, z)*2;
 				_camera.transform.localPosition = pos;
 				_camera.transform.LookAt (_point.transform);
             } 
@@ -133,9 +133,9 @@ public class GuManager : MonoBehaviour {
         // orbit.
         var center = _point.transform.localPosition+new Vector3(0,2,0);
         _startAngle = 0;
-        var a = Mathf.Cos(_startAngle);
+        var x = Mathf.Cos(_startAngle);
         var z = Mathf.Sin(_startAngle);
-        var pos = center + new Vector3(a, 0, z)*2;
+        var pos = center + new Vector3(x, 0, z)*2;
 		_camera.transform.localPosition = pos;
 		_camera.transform.LookAt (_point.transform);
         _camera.depth = 0;

@@ -30,9 +30,9 @@ public class MessageInfo : IEnumerable<KeyValuePair<string, object>>
         // the foreach throws. Later dictionaries overwrite earlier keys.
         for (int i = 0; i < objects.Length; i++)
         {
-            var list = objects[i] as Dictionary<string, object>;
+            var dict = objects[i] as Dictionary<string, object>;
 
-            foreach (KeyValuePair<string, object> kv in list)
+            foreach (KeyValuePair<string, object> kv in dict)
             {
                 this[kv.Key] = kv.Value;
             }

@@ -127,9 +127,9 @@ public class PlayerCtrl : MonoBehaviour {
                 _chushiJianJia[i].SetActive(true);
             }
             for (int i = 0; i < _jianJiaequips.Count; i++) {
-                EquipObject object1 = _jianJiaequips[i];
-                for (int j = 0; j < object1._equips.Count; j++) {              
-                    object1._equips[j].SetActive(false);
+                EquipObject equipObject = _jianJiaequips[i];
+                for (int j = 0; j < equipObject._equips.Count; j++) {              
+                    equipObject._equips[j].SetActive(false);
                 }
             }
         }else {
@@ -137,15 +137,15 @@ public class PlayerCtrl : MonoBehaviour {
                 _chushiJianJia[i].SetActive(false);
             }
             for (int i = 0; i < _jianJiaequips.Count; i++) {
-                EquipObject object1 = _jianJiaequips[i];
+                EquipObject equipObject = _jianJiaequips[i];
                 // Matched against _equipId, not the list index, unlike weapons and wings.
-                if (object1._equipId == _jianJiaequipIndex) {
-                    for (int j = 0; j < object1._equips.Count; j++) {                       
-                        object1._equips[j].SetActive(true);
+                if (equipObject._equipId == _jianJiaequipIndex) {
+                    for (int j = 0; j < equipObject._equips.Count; j++) {                       
+                        equipObject._equips[j].SetActive(true);
                     }
                 }else{
-                    for (int j = 0; j < object1._equips.Count; j++) {                        
-                        object1._equips[j].SetActive(false);
+                    for (int j = 0; j < equipObject._equips.Count; j++) {                        
+                        equipObject._equips[j].SetActive(false);
                     }
                 }
             }
@@ -163,9 +163,9 @@ public class PlayerCtrl : MonoBehaviour {
                 _chushiYiFu[i].SetActive(true);
             }
             for (int i = 0; i < _yifuequips.Count; i++) {
-                EquipObject object1 = _yifuequips[i];
-                for (int j = 0; j < object1._equips.Count; j++) {
-                    object1._equips[j].SetActive(false);
+                EquipObject equipObject = _yifuequips[i];
+                for (int j = 0; j < equipObject._equips.Count; j++) {
+                    equipObject._equips[j].SetActive(false);
                 }
             }
         }else {
@@ -173,14 +173,14 @@ public class PlayerCtrl : MonoBehaviour {
                 _chushiYiFu[i].SetActive(false);
             }
             for (int i =0; i<_yifuequips.Count; i++) {
-                EquipObject object1 = _yifuequips[i];
-                if (object1._equipId == _yifuequipIndex) {
-                    for (int j = 0; j < object1._equips.Count; j++) {
-                        object1._equips[j].SetActive(true);
+                EquipObject equipObject = _yifuequips[i];
+                if (equipObject._equipId == _yifuequipIndex) {
+                    for (int j = 0; j < equipObject._equips.Count; j++) {
+                        equipObject._equips[j].SetActive(true);
                     }
                 }else {
-                    for (int j = 0; j < object1._equips.Count; j++) {
-                        object1._equips[j].SetActive(false);
+                    for (int j = 0; j < equipObject._equips.Count; j++) {
+                        equipObject._equips[j].SetActive(false);
                     }
                 }
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Rulemovement : MonoBehaviour {
 	//初始位置
-	private Vector3 oldPostion;
+	private Vector3 oldPosition;
 	/// <summary>
 	/// Offsets swing between 0 and the length, so the object moves only up and right of its start
 	/// point.
@@ -13,7 +13,7 @@ public class Rulemovement : MonoBehaviour {
 	public float y_speed=1.0f;
 	void Start () {
 		//保存初始位置      
-		oldPostion=transform.position;
+		oldPosition=transform.position;
 	}
 	
 	void Update () {
@@ -22,6 +22,6 @@ public class Rulemovement : MonoBehaviour {
 		//获取y方向的偏移量
 		float y=Mathf.PingPong(Time.time*y_speed,y_length); 
 		//设置自身位置
-		transform.position=oldPostion+new Vector3 (x,y,0);
+		transform.position=oldPosition+new Vector3 (x,y,0);
 	}
 }

@@ -22,8 +22,8 @@ public class TrailManager : MonoBehaviour
             {
                 return;
             }
-            Vector3 _worldPos = Camera.allCameras[1].ScreenToWorldPoint(Input.mousePosition);
-            trail.transform.localPosition = _worldPos;
+            Vector3 worldPos = Camera.allCameras[1].ScreenToWorldPoint(Input.mousePosition);
+            trail.transform.localPosition = worldPos;
             if (lastPos == Vector3.zero)
             {
                 lastPos = trail.transform.localPosition;
