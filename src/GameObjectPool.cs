@@ -43,8 +43,7 @@ public class GameObjectPool : MonoBehaviour
 			string path = data._path;
 			Queue<GameObject> queue = new Queue<GameObject>();
 			//Load in memory
-			int initCount = 1;
-			initCount = data._initCount;
+			int initCount = data._initCount;
 			// At least one instance is always preloaded, so an _initCount of 0 or less becomes 1.
 			if (initCount < 1)
 				initCount = 1;

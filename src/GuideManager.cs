@@ -338,7 +338,7 @@ public bool GuideShowStart()
 		MainGameTitleManager.ShareInstance.ActiveLeftButton (false);
 	}
 
-	private bool flag = false;
+	private bool _guideNinePassed = false;
 	public void HideGuideThree()
 	{
 		HideHands ();
@@ -466,9 +466,9 @@ public bool GuideShowStart()
 	}
 	public void GuideNine()
 	{
-		// The flag is set by GuideNineNext, so after that point this step never rebuilds its
+		// _guideNinePassed is set by GuideNineNext, so after that point this step never rebuilds its
 		// overlay.
-		if (flag) {
+		if (_guideNinePassed) {
 			return;
 		}
 
@@ -503,7 +503,7 @@ public bool GuideShowStart()
 		{
 			Destroy(_container.transform.GetChild(i).gameObject);
 		}
-		flag = true;
+		_guideNinePassed = true;
 		ShowHand (7);
 	}
 	public void GuideNineEnd()
@@ -862,9 +862,7 @@ public bool GuideShowStart()
 			MainGameUIManager.ShareInstance.ShowMiniSubPanel ("2");
 			_mask.SetActive (true);
 			_guideCreateHero ++;
-			// Clearing the stored free-draw time here appears intended to make the free draw
-			// available for the guided tap. The shown code does not confirm how that value is read
-			// elsewhere.
+			// An empty stored free-draw time makes the free draw available for the guided tap.
 			PlayerPrefs.SetString ("freedrawtime", string.Empty);
 			ShowHand (17);
 		}

@@ -78,8 +78,7 @@ public class SpriteGift : MonoBehaviour {
 		TweenPosition tweenPosition = UITweener.Begin<TweenPosition>(gameObject, 1.5f);
 		
 		tweenPosition.from = this.transform.localPosition;
-		// The doubled semicolon is just an empty statement.
-		tweenPosition.to = new Vector3(Random.Range(-0.75f, 0.75f), Random.Range(-4.25f, -5.25f), 12.5f);;
+		tweenPosition.to = new Vector3(Random.Range(-0.75f, 0.75f), Random.Range(-4.25f, -5.25f), 12.5f);
 		
 		// UITweener.Begin reuses an existing TweenPosition, so the old callbacks are cleared first
 		// to avoid firing stale ones.
@@ -105,7 +104,7 @@ public class SpriteGift : MonoBehaviour {
 		TweenPosition tweenPosition = UITweener.Begin<TweenPosition>(gameObject, 2.5f);
 		
 		tweenPosition.from = this.transform.localPosition;
-		tweenPosition.to = new Vector3(Random.Range(-0.75f, 0.75f), Random.Range(-4.25f, -5.25f), 12.5f);;
+		tweenPosition.to = new Vector3(Random.Range(-0.75f, 0.75f), Random.Range(-4.25f, -5.25f), 12.5f);
 		
 		tweenPosition.onFinished.Clear();
 		
@@ -124,7 +123,7 @@ public class SpriteGift : MonoBehaviour {
 		TweenPosition tweenPosition = UITweener.Begin<TweenPosition>(gameObject, 1.5f);
 		
 		tweenPosition.from = this.transform.localPosition;
-		tweenPosition.to = new Vector3(2.5f, -4.25f, 12.5f);;
+		tweenPosition.to = new Vector3(2.5f, -4.25f, 12.5f);
 		
 		tweenPosition.duration = 1.5f;
 		

@@ -175,7 +175,7 @@ public class Zombie : MonoBehaviour
         MonoSingleton<GameListener>.ShareInstance.HitDamage(damage);
         // A farmer type of 0 plays the body's own hurt animation. Other types show that hero's hit
         // effect instead.
-        if (farmerType == 0)
+        if (farmerType == Farmer_Type.Farmer_Type_None)
         {
             MAnimator.SetTrigger("hurtTrigger");
         }
