@@ -152,7 +152,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     IEnumerator StartLoopFXSelf(UIDefine.Music_Enum musicEnum, bool loop = true)
     {
         AudioItem item = new AudioItem(musicEnum,UIDefine.Music_Type_Enum.E_Effect);
-        AudioClip clip = (ResourceManager.ShareInstance.LoadSync(item.Path) as AudioClip);
+        AudioClip clip = ResourceManager.ShareInstance.LoadSync(item.Path) as AudioClip;
       
         if (clip != null)
         {
@@ -169,7 +169,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     IEnumerator StartLoopFXNew(UIDefine.Music_Enum musicEnum, bool loop = true)
     {
         AudioItem audioItem = new AudioItem(musicEnum, UIDefine.Music_Type_Enum.E_Effect);
-        AudioClip clip = (ResourceManager.ShareInstance.LoadSync(audioItem.Path) as AudioClip);
+        AudioClip clip = ResourceManager.ShareInstance.LoadSync(audioItem.Path) as AudioClip;
 
         if (clip != null)
         {
@@ -223,7 +223,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     IEnumerator StartLoopBGSelf(UIDefine.Music_Enum musicEnum, bool loop = true)
     {
         AudioItem item = new AudioItem(musicEnum, UIDefine.Music_Type_Enum.E_BGM);
-        AudioClip clip = (ResourceManager.ShareInstance.LoadSync(item.Path) as AudioClip);
+        AudioClip clip = ResourceManager.ShareInstance.LoadSync(item.Path) as AudioClip;
         if (clip != null)
         {
             bgAudioSource.volume = bgVolume;
@@ -239,7 +239,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     IEnumerator StartLoopBGNew(UIDefine.Music_Enum musicEnum, bool loop = true)
     {
         AudioItem audioItem = new AudioItem(musicEnum, UIDefine.Music_Type_Enum.E_BGM);
-        AudioClip clip = (ResourceManager.ShareInstance.LoadSync(audioItem.Path) as AudioClip);
+        AudioClip clip = ResourceManager.ShareInstance.LoadSync(audioItem.Path) as AudioClip;
 
         if (clip != null)
         {

@@ -26,7 +26,7 @@ public class CameraCtrl : MonoBehaviour
                 // GameObject.Find only returns active objects, so ShowBoss must be active the
                 // first time this is read. After that, the cached reference is used even while the
                 // object is hidden.
-                _showboss = GameObject.Find("ShowBoss").gameObject;
+                _showboss = GameObject.Find("ShowBoss");
                 _animeBoss = _showboss.GetComponent<Animator>();
             }
             return _showboss;
@@ -183,11 +183,11 @@ public class CameraCtrl : MonoBehaviour
             Vector3 pos = _initPos + offset;
             // The height stays at the rest value, so the shake stays within ±0.02 on x and z only.
             pos.y = _initPos.y;
-            transform.position = (pos);
+            transform.position = pos;
         }
         else 
         {
-            transform.position = (_initPos);
+            transform.position = _initPos;
         }
     }
     /// <summary>

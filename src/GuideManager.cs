@@ -618,8 +618,8 @@ public bool GuideShowStart()
 			for (int i = 0; i < _container.transform.childCount; i++) {
 				Destroy (_container.transform.GetChild (i).gameObject);
 			}
-			GameObject obj1 = CanUIManager.ShareInstance.canList [0].gameObject;
-			GameObject obj = NGUITools.AddChild (_container, obj1);
+			GameObject firstCan = CanUIManager.ShareInstance.canList [0].gameObject;
+			GameObject obj = NGUITools.AddChild (_container, firstCan);
 			CanCtrl canCtrl = obj.GetComponent<CanCtrl>();
 			canCtrl.stCan = CanUIManager.ShareInstance.canList[0].stCan;
 			canCtrl.dyCan = CanUIManager.ShareInstance.canList[0].dyCan;
