@@ -17,7 +17,7 @@ public class ArtifactManualCtrl : BaseUI {
 
 	public static ArtifactManualCtrl ShowArtifactManual(GameObject parent, StArtifact _stArtifact,Action<StArtifact> _onSelect)
 	{
-		GameObject skill_item = (GameObject)NGUITools.AddChild(parent,
+		GameObject skill_item = NGUITools.AddChild(parent,
 		                                                       Resources.Load<GameObject>("UI/MainGame/ArtifactManualCtrl"));
 
 		ArtifactManualCtrl com = skill_item.GetComponent<ArtifactManualCtrl>();

@@ -15,7 +15,7 @@ public class ArtifactManualUIManager : BaseUI {
 	
 	public static GameObject ShowArtifactManualUI()
 	{
-		GameObject skill_panel = (GameObject)NGUITools.AddChild(GameManager.ShareInstance.MUIRoot,
+		GameObject skill_panel = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot,
 		                                                        Resources.Load<GameObject>("UI/MainGame/ArtifactManualUIPanel"));
 
 		ArtifactManualUIManager com = skill_panel.GetComponent<ArtifactManualUIManager>();

@@ -6,7 +6,7 @@ public class ManualUIManager : BaseUI
 {
     public static GameObject ShowManualUI()
     {
-        GameObject _gameObject = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/ManualUIPanel") as GameObject);
+        GameObject _gameObject = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/ManualUIPanel"));
 
         ManualUIManager _manualUIManager = _gameObject.GetComponent<ManualUIManager>();
         _manualUIManager.gameObject.name = "ManualUI";

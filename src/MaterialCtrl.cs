@@ -8,7 +8,7 @@ public class MaterialCtrl : BaseUI
 
 	public static GameObject ShowMaterial(GameObject parent,DyMaterial _dyMaterial)
 	{
-		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/MaterialCtrl") as GameObject);
+		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/MaterialCtrl"));
 		
 		MaterialCtrl _materialCtrl = _gameObject.GetComponent<MaterialCtrl>();
 		_materialCtrl.gameObject.name = "Material";

@@ -6,7 +6,7 @@ public class MaterialUIManager : BaseUI
 {
 	public static GameObject ShowMaterialUI()
 	{
-		GameObject _gameObject = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/MaterialUIPanel") as GameObject);
+		GameObject _gameObject = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/MaterialUIPanel"));
 		
 		MaterialUIManager _materialUIManager = _gameObject.GetComponent<MaterialUIManager>();
 		_materialUIManager.gameObject.name = "MaterialUIPanel";
