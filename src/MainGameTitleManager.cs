@@ -258,8 +258,6 @@ public class MainGameTitleManager : BaseUI
             if (Tags.MHttpPlayer.userId >= 3000)
             {
                 //下载账户老化数据，竞技场数据，奖品领取信息
-                int npcId = Tags.MHttpPlayer.userId;
-                string npcName = Tags.MHttpPlayer.name;
                 Dictionary<string, string> dic = MonoSingleton<GameLogin3D>.ShareInstance.CreateSimpleHttpPlayer();
                 HttpEvent httpEvent = new
                                         HttpEvent(URLCreate.LoginUrl, dic, Http_Send_Enum.E_Post,
