@@ -129,10 +129,10 @@ public class LeaderCtrl : BaseUI {
 	public void ShowSkillDetailInfo() {
 		// Only opens for a skill the player has not learned yet (no record or level 0).
 		if (dls == null || dls.level == 0) {
-				OpenHeroUIByClickSkill();
+				OpenSkillInfo();
 		}
 	}
-    private void OpenHeroUIByClickSkill() {
+    private void OpenSkillInfo() {
         LeaderSkillInfo.ShowLeaderSkillInfo(sls, dls);
     }
 
@@ -174,24 +174,24 @@ public class LeaderCtrl : BaseUI {
                 int tempCanLevel = BoardData.ShareInstance.skillChangeLv;
                 BigInteger cost;
                 BigInteger otherCost;
-                int dhl;
+                int reachLevel;
                 BigInteger nextCost;
 				int tempUnlocklevel = sls.maxlevel;
 				if (tempCanLevel == BoardData.ShareInstance.MaxCountUI) {
                     // GetSkillCanLevelUp returns the highest level reachable with the current
                     // coins, capped at the last argument, and sets cost to the price of reaching
                     // it and nextCost to the price of one more level.
-                    dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                    reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
                     // A result not above the current level means even one level is unaffordable;
                     // nothing changes.
-                    if (dhl <= tempCurLevel) {
+                    if (reachLevel <= tempCurLevel) {
                         DebugEx.Log("金币不足");
                     }
                     else {
                         MusicProxyManager.ShareInstance.PlayLevelUp();
                         // Order matters: the level is saved and the callback run before the coins
-                        // are taken, using the cost reported for exactly dhl.
-                        GameManager.MGameData.UpdateLeaderSkillLevel(sls.id, dhl);
+                        // are taken, using the cost reported for exactly reachLevel.
+                        GameManager.MGameData.UpdateLeaderSkillLevel(sls.id, reachLevel);
                         onUpdateSkillLevel();
                         // onUpdateSkillLevel is called without a null check, so ShowLeader must be
                         // given a non-null callback.
@@ -224,13 +224,13 @@ public class LeaderCtrl : BaseUI {
                     }
 					// The batch target never exceeds the skill's maximum level.
 					tempUnlocklevel = Mathf.Min(sls.maxlevel, tempUnlocklevel);
-					dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
-                    if (dhl <= tempCurLevel) {
+					reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                    if (reachLevel <= tempCurLevel) {
                         DebugEx.Log("金币不足");
                     }
                     else {
                         MusicProxyManager.ShareInstance.PlayLevelUp();
-                        GameManager.MGameData.UpdateLeaderSkillLevel(sls.id, dhl);
+                        GameManager.MGameData.UpdateLeaderSkillLevel(sls.id, reachLevel);
                         onUpdateSkillLevel();
                         NGUITools.AddChild(gameObject, Resources.Load<GameObject>(@"Effects/UI/Effect_Upgrade"));
                         GameListener.ShareInstance.SubCoin(cost);
@@ -290,14 +290,14 @@ public class LeaderCtrl : BaseUI {
                     BigInteger cost;
                     BigInteger otherCost;
                     BigInteger nextCost;
-                    int dhl;
+                    int reachLevel;
                     BigNumber hecost;
 					int tempUnlocklevel = sls.maxlevel;
                     if (tempCanLevel == BoardData.ShareInstance.MaxCountUI) {
-                        dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                        reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
                         // When nothing is affordable, the label shows the price of a single level
                         // and "X1" rather than the batch.
-                        if (dhl <= tempCurLevel) {
+                        if (reachLevel <= tempCurLevel) {
                             hecost = new BigNumber(nextCost.ToString());
                             this["price"].Set(hecost.ToHeString());
                             this["upgradeinfo"].Set("等级提升X" + 1);
@@ -311,7 +311,7 @@ public class LeaderCtrl : BaseUI {
                             this["price"].Set(hecost.ToHeString());
                             // The label shows how many levels the current coins buy, e.g. level 23
                             // to 30 gives X7.
-                            this["upgradeinfo"].Set("等级提升X" + (dhl - tempCurLevel));
+                            this["upgradeinfo"].Set("等级提升X" + (reachLevel - tempCurLevel));
                             
                             //按钮颜色
                             this["upgradebg1"].Set(ButtonBgColor.GetColor(ButtonBgColor.ColorType.Orange, ButtonBgColor.BgPos.bg1));
@@ -329,8 +329,8 @@ public class LeaderCtrl : BaseUI {
                             tempUnlocklevel = tempCurLevel + 1;
                         }
 						tempUnlocklevel = Mathf.Min (sls.maxlevel, tempUnlocklevel);
-                        dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
-                        if (dhl <= tempCurLevel) {
+                        reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                        if (reachLevel <= tempCurLevel) {
                             hecost = new BigNumber(nextCost.ToString());
                             this["price"].Set(hecost.ToHeString());
                             this["upgradeinfo"].Set("等级提升X" + 1);
@@ -342,7 +342,7 @@ public class LeaderCtrl : BaseUI {
                         } else {
                             hecost = new BigNumber(cost.ToString());
                             this["price"].Set(hecost.ToHeString());
-                            this["upgradeinfo"].Set("等级提升X" + (dhl - tempCurLevel));
+                            this["upgradeinfo"].Set("等级提升X" + (reachLevel - tempCurLevel));
                             
                             //按钮颜色
                             this["upgradebg1"].Set(ButtonBgColor.GetColor(ButtonBgColor.ColorType.Orange, ButtonBgColor.BgPos.bg1));
@@ -440,12 +440,12 @@ public class LeaderCtrl : BaseUI {
                     BigInteger cost;
                     BigInteger otherCost;
                     BigInteger nextCost;
-                    int dhl;
+                    int reachLevel;
                     BigNumber hecost;
 					int tempUnlocklevel = sls.maxlevel;
                     if (tempCanLevel == BoardData.ShareInstance.MaxCountUI) {
-                        dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
-                        if (dhl <= tempCurLevel) {
+                        reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                        if (reachLevel <= tempCurLevel) {
                             hecost = new BigNumber(nextCost.ToString());
                             this["price"].Set(hecost.ToHeString());
                             this["upgradeinfo"].Set("等级提升X" + 1);
@@ -457,7 +457,7 @@ public class LeaderCtrl : BaseUI {
                         } else {
                             hecost = new BigNumber(cost.ToString());
 							this["price"].Set(hecost.ToHeString());
-                            this["upgradeinfo"].Set("等级提升X" + (dhl - tempCurLevel));
+                            this["upgradeinfo"].Set("等级提升X" + (reachLevel - tempCurLevel));
                             //按钮颜色
                             this["upgradebg1"].Set(ButtonBgColor.GetColor(ButtonBgColor.ColorType.Orange, ButtonBgColor.BgPos.bg1));
                             this["upgradebg2"].Set(ButtonBgColor.GetColor(ButtonBgColor.ColorType.Orange, ButtonBgColor.BgPos.bg2));
@@ -474,8 +474,8 @@ public class LeaderCtrl : BaseUI {
                             tempUnlocklevel = tempCurLevel + 1;
                         }
 						tempUnlocklevel = Mathf.Min (sls.maxlevel, tempUnlocklevel);
-                        dhl = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
-                        if (dhl <= tempCurLevel) {
+                        reachLevel = GameManager.MGameData.GetSkillCanLevelUp(tempCurLevel, GameManager.MGameData.MPlayerInfo.coin, out cost, out otherCost, tempUnlocklevel, out nextCost);
+                        if (reachLevel <= tempCurLevel) {
                             hecost = new BigNumber(nextCost.ToString());
                             this["price"].Set(hecost.ToHeString());
                             this["upgradeinfo"].Set("等级提升X" + 1);
@@ -487,7 +487,7 @@ public class LeaderCtrl : BaseUI {
                         } else {
                             hecost = new BigNumber(cost.ToString());
                             this["price"].Set(hecost.ToHeString());
-                            this["upgradeinfo"].Set("等级提升X" + (dhl - tempCurLevel));
+                            this["upgradeinfo"].Set("等级提升X" + (reachLevel - tempCurLevel));
                             
                             //按钮颜色
                             this["upgradebg1"].Set(ButtonBgColor.GetColor(ButtonBgColor.ColorType.Orange, ButtonBgColor.BgPos.bg1));
