@@ -17,10 +17,10 @@ public class ArtifactManualCtrl : BaseUI {
 
 	public static ArtifactManualCtrl ShowArtifactManual(GameObject parent, StArtifact _stArtifact,Action<StArtifact> _onSelect)
 	{
-		GameObject skill_item = NGUITools.AddChild(parent,
+		GameObject item = NGUITools.AddChild(parent,
 		                                                       Resources.Load<GameObject>("UI/MainGame/ArtifactManualCtrl"));
 
-		ArtifactManualCtrl com = skill_item.GetComponent<ArtifactManualCtrl>();
+		ArtifactManualCtrl com = item.GetComponent<ArtifactManualCtrl>();
 		com.gameObject.name = "ArtifactManual";
 		com.stArtifact = _stArtifact;
 		com.onSelect = _onSelect;

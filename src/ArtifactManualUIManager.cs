@@ -15,13 +15,13 @@ public class ArtifactManualUIManager : BaseUI {
 	
 	public static GameObject ShowArtifactManualUI()
 	{
-		GameObject skill_panel = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot,
+		GameObject panel = NGUITools.AddChild(GameManager.ShareInstance.MUIRoot,
 		                                                        Resources.Load<GameObject>("UI/MainGame/ArtifactManualUIPanel"));
 
-		ArtifactManualUIManager com = skill_panel.GetComponent<ArtifactManualUIManager>();
+		ArtifactManualUIManager com = panel.GetComponent<ArtifactManualUIManager>();
 		com.gameObject.name = "ArtifactManualUI";
 		com.InitUI ();
-		MainGameUIManager.popupPanels.Add (skill_panel);
+		MainGameUIManager.popupPanels.Add (panel);
 		return com.gameObject;
 	}
 	
@@ -38,8 +38,8 @@ public class ArtifactManualUIManager : BaseUI {
 	private void InitUI()
 	{
 		MonoSingleton<GameLogin3D>.ShareInstance._isShowPanel = true;
-		List<StArtifact> List = MonoSingleton<DBManager>.ShareInstance.MStArtifactDB.GetObjects ();
-		foreach(var item in List)
+		List<StArtifact> artifacts = MonoSingleton<DBManager>.ShareInstance.MStArtifactDB.GetObjects ();
+		foreach(var item in artifacts)
 		{
 			var com = ArtifactManualCtrl.ShowArtifactManual(this["artifactgrid"].target.gameObject,item,Select);
 			// Only the artifact with id 1 starts selected; if none has that id, the detail area

@@ -123,22 +123,22 @@ public class HeroConfigureUIManager : BaseUI {
 	/// The object name is the 1-based slot number, and the value removed from that slot is a hero
 	/// id, which is then used to refresh the matching card.
 	/// </summary>
-	public void Remove(GameObject i){
-		int index = int.Parse(i.name);
+	public void Remove(GameObject slot){
+		int index = int.Parse(slot.name);
 		string[] heroconfig = GameManager.MGameData.MPlayerInfo.heroconfig.Split(',');
 		heroConfigList = new List<string>(heroconfig);
-		int removeIndex = 0;
+		int removedId = 0;
 		string newConfig = string.Empty;
 		if(heroConfigList.Count == 1){
 			newConfig = string.Empty;
-			removeIndex = int.Parse(heroConfigList[0]);
+			removedId = int.Parse(heroConfigList[0]);
 			heroConfigList.Clear();
 		}else{
 			// Remove takes out the first equal string, so if the same id appears twice, the
 			// earlier copy is the one removed.
 			for (int n = 0; n < heroConfigList.Count; n++) {
 				if(n == index -1){
-					removeIndex = int.Parse(heroConfigList[n]);
+					removedId = int.Parse(heroConfigList[n]);
 					heroConfigList.Remove(heroConfigList[n]);
 				}
 			}
@@ -152,7 +152,7 @@ public class HeroConfigureUIManager : BaseUI {
 		GameManager.MGameData.MPlayerInfo.heroconfig = newConfig;
 		DBManager.ShareInstance.MPlayerInfoDB.Update(GameManager.MGameData.MPlayerInfo);
 		// This assumes heroCardList is in id order, so that id N sits at index N-1.
-		heroCardList[removeIndex - 1].UpdateUI();
+		heroCardList[removedId - 1].UpdateUI();
 		ShowHeroConfigList();
 		NGUITools.AddChild(this["heropoint"].target.transform.GetChild(index - 1).gameObject,Resources.Load<GameObject>("Effects/UI/Effect_RemoveCardConfig"));
 	}

@@ -286,12 +286,12 @@ public class HeroCtrl : BaseUI {
 					// 执行升级动画
 					NGUITools.AddChild (gameObject, Resources.Load<GameObject>("Effects/UI/Effect_Upgrade"));
 					// The effect starts 150 units above the hero and tweens another 150 units up.
-					GameObject gameObject1 = NGUITools.AddChild (GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject> ("Effects/UI/Effect_LevelUp"));
-					gameObject1.transform.localPosition = Tools.ConvertWorldPosToUIPos(
+					GameObject effect = NGUITools.AddChild (GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject> ("Effects/UI/Effect_LevelUp"));
+					effect.transform.localPosition = Tools.ConvertWorldPosToUIPos(
 						MonoSingleton<GameLogin3D>.ShareInstance.FindHero (stFarmer.id).transform.position) + Vector3.up * 150;
-					TweenPosition component = gameObject1.GetComponent<TweenPosition> ();
-					component.from = gameObject1.transform.localPosition;
-					component.to = gameObject1.transform.localPosition + Vector3.up * 150;
+					TweenPosition tween = effect.GetComponent<TweenPosition> ();
+					tween.from = effect.transform.localPosition;
+					tween.to = effect.transform.localPosition + Vector3.up * 150;
 					DailyTaskUIManager.UpdateDailyTaskState (10, 1);
 					if (MonoSingleton<GameLogin3D>.ShareInstance.FindHero (stFarmer.id) != null) {
 						NGUITools.AddChild (MonoSingleton<GameLogin3D>.ShareInstance.FindHero (stFarmer.id).gameObject, 
@@ -326,12 +326,12 @@ public class HeroCtrl : BaseUI {
 					string[] champions = GameManager.MGameData.MPlayerInfo.heroconfig.Split (new char[]{ ',' });
 					List<string> heros = new List<string> (champions);
 					if (heros.Contains (stFarmer.id.ToString ())) {
-						GameObject gameObject1 = NGUITools.AddChild (GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject> ("Effects/UI/Effect_LevelUp"));
-						gameObject1.transform.localPosition = Tools.ConvertWorldPosToUIPos(
+						GameObject effect = NGUITools.AddChild (GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject> ("Effects/UI/Effect_LevelUp"));
+						effect.transform.localPosition = Tools.ConvertWorldPosToUIPos(
 							MonoSingleton<GameLogin3D>.ShareInstance.FindHero(stFarmer.id ).transform.position) + Vector3.up * 150;
-						TweenPosition component = gameObject1.GetComponent<TweenPosition> ();
-						component.from = gameObject1.transform.localPosition;
-						component.to = gameObject1.transform.localPosition + Vector3.up * 150;
+						TweenPosition tween = effect.GetComponent<TweenPosition> ();
+						tween.from = effect.transform.localPosition;
+						tween.to = effect.transform.localPosition + Vector3.up * 150;
 					}
 					DailyTaskUIManager.UpdateDailyTaskState (10, 1);
 					if (MonoSingleton<GameLogin3D>.ShareInstance.FindHero (stFarmer.id) != null) {

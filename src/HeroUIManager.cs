@@ -350,8 +350,8 @@ public class HeroUIManager : BaseUI
         heroList.Clear();
         string[] str = GameManager.MGameData.MPlayerInfo.heroconfig.Split(',');
         heroConfigList = new List<string>(str);
-        Dictionary<int, StFarmer> list = GameManager.MGameData.GetFarmerCache();
-        foreach (KeyValuePair<int, StFarmer> item in list)
+        Dictionary<int, StFarmer> farmers = GameManager.MGameData.GetFarmerCache();
+        foreach (KeyValuePair<int, StFarmer> item in farmers)
         {
             // A hero is listed only if it has at least one level and its id appears in the
             // comma-separated heroconfig string; an empty heroconfig lists no heroes.

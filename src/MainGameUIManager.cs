@@ -189,29 +189,29 @@ public class MainGameUIManager : BaseUI
         {
             for (int i = 0; i < cbs.Count; i++)
             {
-                bool flag = false;
-                CanBuffCtrl cbc1 = null;
+                bool shown = false;
+                CanBuffCtrl sameType = null;
                 foreach(CanBuffCtrl c in canBuffList)
                 {
                     if (c.dyCanBuff.st_id == cbs[i].st_id)
                     {
-                        flag = true;
+                        shown = true;
                     }
                     else if (c.dyCanBuff.type == cbs[i].type)
                     {
-                        cbc1 = c;
+                        sameType = c;
                     }
                 }
-                if (!flag)
+                if (!shown)
                 {
                     // The buff's type doubles as the child index in the buff grid, so each type
                     // has a fixed slot.
                     canBuffList.Add(CanBuffCtrl.ShowCanBuff(this["canbuffgrid"].target.transform.GetChild(cbs[i].type).gameObject, cbs[i], DeleteCanBuff));
                 }
-                if (cbc1 != null)
+                if (sameType != null)
                 {
-                    cbc1.Release();
-                    DeleteCanBuff(cbc1);
+                    sameType.Release();
+                    DeleteCanBuff(sameType);
                 }
             }
         }
@@ -782,9 +782,9 @@ public class MainGameUIManager : BaseUI
         {
             return;
         }
-		bool flag = CheckCanUIReminderByMaterial();
-		this["reminder3"].target.gameObject.SetActive((flag || this.freeFresh));
-		CanUIManager.ShareInstance.UpdateUIReminder((flag || this.freeFresh));
+		bool craftable = CheckCanUIReminderByMaterial();
+		this["reminder3"].target.gameObject.SetActive((craftable || this.freeFresh));
+		CanUIManager.ShareInstance.UpdateUIReminder((craftable || this.freeFresh));
     }
 
     public void UpdateCanUIReminder(bool active)
@@ -808,23 +808,23 @@ public class MainGameUIManager : BaseUI
 			{
 				continue;
 			}
-			bool flag = false;
+			bool craftable = false;
 			string[] sts = sc.materials.Split(new char[] { ',' });
 			// A can counts as craftable only when its first three listed materials are all owned;
 			// a missing or empty material stops the check for that can.
 			for (int k = 0; k < sts.Length; k++)
 			{
-				DyMaterial dm2 = MonoSingleton<DBManager>.ShareInstance.MDyMaterialDB.GetDyMaterialByStID(int.Parse(sts[k]));
-				if (dm2 == null || dm2.num <= 0)
+				DyMaterial dm = MonoSingleton<DBManager>.ShareInstance.MDyMaterialDB.GetDyMaterialByStID(int.Parse(sts[k]));
+				if (dm == null || dm.num <= 0)
 				{
 					break;
 				}
 				if (k == 2)
 				{
-					flag = true;
+					craftable = true;
 				}
 			}
-			if (flag)
+			if (craftable)
 			{
 				return true;
 			}
@@ -882,10 +882,10 @@ public class MainGameUIManager : BaseUI
 		{
 			// Each 20 points unlocks one reward slot. 47 points gives 2, so the badge shows if
 			// reward 0 or 1 is not yet gained.
-			int Reminderint = point/20;
+			int unlockedSlots = point/20;
 			for (int m = 0; m < dydtr.Count; m++)
 			{
-				if (m <= Reminderint - 1 && !dydtr[m].gained)
+				if (m <= unlockedSlots - 1 && !dydtr[m].gained)
 				{
 					this["dailytaskreminder"].target.gameObject.SetActive(true);
 					flag = true;

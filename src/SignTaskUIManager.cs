@@ -204,8 +204,8 @@ public class SignTaskUIManager : BaseUI {
 		string itemName = obj.name;
 		// Grid cell names are "sign" plus the day number. Substring(4) drops "sign", so "sign12"
 		// becomes day 12. A name without a numeric suffix throws FormatException.
-		int count = int.Parse(itemName.Substring(4, itemName.Length-4));
-		ChooseDay(count);
+		int day = int.Parse(itemName.Substring(4, itemName.Length-4));
+		ChooseDay(day);
 	}
 
 	private UISprite _uiSprite1;
@@ -214,8 +214,8 @@ public class SignTaskUIManager : BaseUI {
 	/// <summary>
 	/// Chooses the day.
 	/// </summary>
-	/// <param name="count">Count.</param>
-	private void ChooseDay(int count) {
+	/// <param name="day">Day.</param>
+	private void ChooseDay(int day) {
 		/// <summary>
 		/// (1,1) ---> 金币
 		/// (2,1) ---> 钻石
@@ -226,7 +226,7 @@ public class SignTaskUIManager : BaseUI {
 		/// (7,1) ---> 技能点
 		/// </summary>
 
-		DySignTask mDySignTask = DBManager.ShareInstance.MDySignTaskDB.GetObjectByID(count);
+		DySignTask mDySignTask = DBManager.ShareInstance.MDySignTaskDB.GetObjectByID(day);
 		
 		if (mDySignTask != null) {
 			int signType = mDySignTask.signType;
@@ -366,12 +366,12 @@ public class SignTaskUIManager : BaseUI {
 		int day = -1;
 		// The returned flag means today is already claimed. The out parameter gives today's day
 		// number (1-based).
-		bool flag = DBManager.ShareInstance.MDySignTaskDB.HaveSignTaskToday(out day);
+		bool signedToday = DBManager.ShareInstance.MDySignTaskDB.HaveSignTaskToday(out day);
 		ChooseDay(day);
 		
 		_day = day;
 		
-		if (flag) {
+		if (signedToday) {
 			//如果今天已经签到过了
 			_uiSprite1.color = new Color(0.38f, 0.38f, 0.38f);
 			_uiSprite2.color = new Color(0.26f, 0.26f, 0.26f);

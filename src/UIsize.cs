@@ -4,13 +4,13 @@ using UnityEngine;
 
 public class UIsize : MonoBehaviour {
 
-    private float a;
+    private float currentSize;
     
     public GameObject Size;
 	// Use this for initialization
 	void Start ()
     {
-        a = StartSize;
+        currentSize = StartSize;
         StartCoroutine(size());
 	}
     public float Time = 1f;
@@ -18,10 +18,10 @@ public class UIsize : MonoBehaviour {
     public float EndSize = 600;
     private IEnumerator size()
     {
-        while (a<= EndSize)
+        while (currentSize<= EndSize)
         {
-            GetComponent<UIPanel>().SetRect(0, 0, a, a);
-            a += EndSize / (Time * 60);
+            GetComponent<UIPanel>().SetRect(0, 0, currentSize, currentSize);
+            currentSize += EndSize / (Time * 60);
             yield return new WaitForEndOfFrame();
         }
     }

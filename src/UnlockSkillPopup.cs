@@ -9,16 +9,16 @@ public class UnlockSkillPopup : BaseUI {
 
     public static GameObject ShowUnlockSkillPopup(int id)
 	{
-		GameObject upgradeGuidePN=NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/UnlockSkillPopup"));
+		GameObject go=NGUITools.AddChild(GameManager.ShareInstance.MUIRoot, Resources.Load<GameObject>("UI/MainGame/UnlockSkillPopup"));
 
-		UnlockSkillPopup tmp=upgradeGuidePN.GetComponent<UnlockSkillPopup>();
-		tmp.gameObject.name="UnlockSkillPopup";
-		tmp.InitUI(id);
+		UnlockSkillPopup popup=go.GetComponent<UnlockSkillPopup>();
+		popup.gameObject.name="UnlockSkillPopup";
+		popup.InitUI(id);
 
 		// Every popup added here is taken out again in OnRelease, so the list only holds open
 		// popups.
-		MainGameUIManager.popupPanels.Add(upgradeGuidePN);
-		return tmp.gameObject;
+		MainGameUIManager.popupPanels.Add(go);
+		return popup.gameObject;
 	}
 
 	private void InitUI(int id){
