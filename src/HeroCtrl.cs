@@ -32,7 +32,6 @@ public class HeroCtrl : BaseUI {
 		_hand.SetActive (false);
 
 		int level = GameManager.MGameData.GetFarmerCacheLevel (stFarmer.id);
-		int showLevel = level;
 
 		// Card art repeats every 10 ids: id 1 and id 11 both map to "hero_1", and id 23 maps to
 		// "hero_3".
@@ -41,7 +40,7 @@ public class HeroCtrl : BaseUI {
 		this ["title"].Set (stFarmer.name);
 		// Any type other than "物理" falls through to the "ap" icon.
 		this ["type"].Set (stFarmer.type.Equals ("物理") ? "ad" : "ap");
-		this ["lv"].Set (showLevel);
+		this ["lv"].Set (level);
 		for(int i = 0; i < this["skillgrid"].target.transform.childCount; i++) {
 			// Sprite names follow "skill_{id}_{n}" with n counted from 1, one per child of
 			// skillgrid, whether or not that skill is unlocked yet.

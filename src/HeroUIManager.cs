@@ -284,8 +284,7 @@ public class HeroUIManager : BaseUI
     public void UpdateDpsSelfOne(int stId)
     {
         UpdateFarmerDps();
-        BigNumber coin = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0");
-        _labelGold.text = coin.ToHeString();
+        _labelGold.text = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0").ToHeString();
 
 
          
@@ -308,8 +307,7 @@ public class HeroUIManager : BaseUI
     public void UpdateDpsSelf()
     {
         UpdateFarmerDps();
-        BigNumber coin = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0");
-        _labelGold.text = coin.ToHeString();
+        _labelGold.text = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0").ToHeString();
         for (int i = 0; i < heroList.Count; i++)
         {
             heroList[i].UpdateDpsSelf();
@@ -317,8 +315,7 @@ public class HeroUIManager : BaseUI
     }
     public void UpdateCoinSelf()
     {
-        BigNumber coin = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0");
-        _labelGold.text = coin.ToHeString();
+        _labelGold.text = new BigNumber(GameManager.MGameData.MPlayerInfo.coin + ".0").ToHeString();
     }
     private void OnEnable()
     {

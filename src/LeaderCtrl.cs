@@ -67,8 +67,7 @@ public class LeaderCtrl : BaseUI {
 			this["leaderlv"].Set(tempCurLevel);
 			// sls.effect is a format string whose {0} receives the second element of the click
 			// value array, shown in the BigNumber display form.
-			string tempDpsStr3 = string.Format(sls.effect, new BigNumber(tempClickValue[1].ToString()).ToHeString());
-			this["leaderdps"].Set(tempDpsStr3);
+			this["leaderdps"].Set(string.Format(sls.effect, new BigNumber(tempClickValue[1].ToString()).ToHeString()));
 		}
 		else if (sls.id == 8) {
 			this["3"].target.gameObject.SetActive(true);

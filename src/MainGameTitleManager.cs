@@ -537,12 +537,11 @@ public class MainGameTitleManager : BaseUI
         // bar. The bar is 550 wide, so half health gives a width of 275 and moves the marker to x
         // = 275.
         BigNumber b1 = new BigNumber(MonoSingleton<BoardData>.ShareInstance._curHp.ToString() + ".0") / new BigNumber(MonoSingleton<BoardData>.ShareInstance._maxHp.ToString() + ".0");
-        string str = b1.ToString();
-        float a = float.Parse(str);
-        _hpSprite.width = (int)(550f * a);
+        float hpRatio = float.Parse(b1.ToString());
+        _hpSprite.width = (int)(550f * hpRatio);
         _hpLabel.text = new BigNumber(MonoSingleton<BoardData>.ShareInstance._curHp.ToString()).ToHeString();
 
-        _hpLv.transform.localPosition = new Vector3(550f * a, 0, 0);
+        _hpLv.transform.localPosition = new Vector3(550f * hpRatio, 0, 0);
     }
 
 
