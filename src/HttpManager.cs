@@ -35,10 +35,10 @@ public class HttpManager : MonoSingleton<HttpManager>
     {
         if (_events.Count > 0 && _state == Http_State_Enum.E_Run)
         {
-            HttpEvent evenent = _events.Dequeue();
-            if (evenent != null && evenent._action != null)
+            HttpEvent nextEvent = _events.Dequeue();
+            if (nextEvent != null && nextEvent._action != null)
             {
-                _actives.Add(evenent);
+                _actives.Add(nextEvent);
             }
         }
 

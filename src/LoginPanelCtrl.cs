@@ -21,8 +21,8 @@ public class LoginPanelCtrl : BaseUI
             dic.Add("loginName", info.loginName);
             dic.Add("password", info.password);
 
-            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 2);
-            MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEevent);
+            HttpEvent httpEvent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 2);
+            MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEvent);
             Openning.ShareInstance._mask.SetActive(true);
         }
     }
@@ -38,8 +38,8 @@ public class LoginPanelCtrl : BaseUI
             dic.Add("loginName", account);
             dic.Add("password", password);
 
-            HttpEvent httpEevent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 1);
-            MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEevent);
+            HttpEvent httpEvent = new HttpEvent(URLCreate.CreateUser, dic, Http_Send_Enum.E_Post, this.HttpAction, this.HttpTimeOutAction, this.HttpErrorAction, -999, 1);
+            MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEvent);
         }
     }
     //网络消息是异步传输的所以要在这里处理逻辑

@@ -70,9 +70,9 @@ public class PKUIPanelManager : BaseUI
 		Vector3 newPos = new Vector3((-185+361*percent),2,0);
 		this["rankLine"].target.gameObject.transform.localPosition = newPos;
 		this["name"].Set(Tags.MHttpPlayer.name);
-		BigNumber happ = new BigNumber(Tags.MHttpPlayer.heroDps);
-		BigNumber lappa = new BigNumber(Tags.MHttpPlayer.leadDps);
-		this["dps"].Set((happ+lappa).ToHeString());
+		BigNumber heroDps = new BigNumber(Tags.MHttpPlayer.heroDps);
+		BigNumber leadDps = new BigNumber(Tags.MHttpPlayer.leadDps);
+		this["dps"].Set((heroDps+leadDps).ToHeString());
 
 		int win = Tags.MRankPlayer.win;
 		int s = Tags.MRankPlayer.win+Tags.MRankPlayer.lose;
@@ -99,9 +99,9 @@ public class PKUIPanelManager : BaseUI
 		Dictionary<string,string> dic = new Dictionary<string, string>();
 		// Handler id 1 is the top-three request; its reply enables the PK button and checks the
 		// weekly gift.
-		HttpEvent music2 = new HttpEvent(URLCreate.Top3, dic, Http_Send_Enum.E_Post, HttpAction,
+		HttpEvent httpEvent = new HttpEvent(URLCreate.Top3, dic, Http_Send_Enum.E_Post, HttpAction,
 		                                 HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 1);
-		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(music2);
+		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEvent);
 		//DataRecorder
 		DataRecorder.Begin("打开PK界面");
 		int total = Tags.MRankPlayer.win+Tags.MRankPlayer.lose;
@@ -209,9 +209,9 @@ public class PKUIPanelManager : BaseUI
 		MonoSingleton<MusicProxyManager>.ShareInstance.PlayBtnClick ();
 		SingleMaskManager.ShareInstance.Show();
 		Dictionary<string,string> dic = new Dictionary<string, string>();
-		HttpEvent music = new HttpEvent(URLCreate.ReadyPK, dic, Http_Send_Enum.E_Post, HttpAction,
+		HttpEvent httpEvent = new HttpEvent(URLCreate.ReadyPK, dic, Http_Send_Enum.E_Post, HttpAction,
 		                                HttpTimeOutAction, HttpErrorAction, Tags.MHttpPlayer.userId, 2);
-		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(music);
+		MonoSingleton<HttpManager>.ShareInstance.AddHttpEvent(httpEvent);
 	}
 
 	void HttpAction(int handlerId, string str)
@@ -298,9 +298,9 @@ public class PKUIPanelManager : BaseUI
 		for(int i = 0;i<3;i++)
 		{
 			_topLabelNames[i].text = Tags._rankTops[i].name;
-			BigNumber happ = new BigNumber(Tags._rankTops[i].heroDps);
-			BigNumber lappa = new BigNumber(Tags._rankTops[i].leadDps);
-			BigNumber all = happ+lappa;
+			BigNumber heroDps = new BigNumber(Tags._rankTops[i].heroDps);
+			BigNumber leadDps = new BigNumber(Tags._rankTops[i].leadDps);
+			BigNumber all = heroDps+leadDps;
 			_topLabelDps[i].text = all.ToHeString();
 		}
 

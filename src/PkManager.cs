@@ -155,17 +155,17 @@ public class PkManager : MonoBehaviour {
 
         // A trailing ".0" is added to whole numbers so BigNumber receives a decimal string, for
         // example "1200" becomes "1200.0".
-        string dp1 = Tags.MHttpPlayer.heroDps.Contains (".") ? Tags.MHttpPlayer.heroDps : Tags.MHttpPlayer.heroDps + ".0";
-        string dp2 = Tags.MRankOtherPlayer.heroDps.Contains (".") ? Tags.MRankOtherPlayer.heroDps : Tags.MRankOtherPlayer.heroDps + ".0";
-        string dp11 = Tags.MHttpPlayer.leadDps.Contains (".") ? Tags.MHttpPlayer.leadDps : Tags.MHttpPlayer.leadDps + ".0";
-        string dp22 = Tags.MRankOtherPlayer.leadDps.Contains (".") ? Tags.MRankOtherPlayer.leadDps : Tags.MRankOtherPlayer.leadDps + ".0";
+        string heroDps1 = Tags.MHttpPlayer.heroDps.Contains (".") ? Tags.MHttpPlayer.heroDps : Tags.MHttpPlayer.heroDps + ".0";
+        string heroDps2 = Tags.MRankOtherPlayer.heroDps.Contains (".") ? Tags.MRankOtherPlayer.heroDps : Tags.MRankOtherPlayer.heroDps + ".0";
+        string leadDps1 = Tags.MHttpPlayer.leadDps.Contains (".") ? Tags.MHttpPlayer.leadDps : Tags.MHttpPlayer.leadDps + ".0";
+        string leadDps2 = Tags.MRankOtherPlayer.leadDps.Contains (".") ? Tags.MRankOtherPlayer.leadDps : Tags.MRankOtherPlayer.leadDps + ".0";
 
         _state = PK_State_Enum.E_Init;
         _pkDataHero1 = new PkData();
         _pkDataHero1._id = Tags.MHttpPlayer.userId;
         _pkDataHero1._cri = new BigNumber(Tags.MHttpPlayer.crit.ToString() + ".0");
-        _pkDataHero1._heroAttack = new BigNumber(dp1);
-        _pkDataHero1._clickAttack = new BigNumber(dp11);
+        _pkDataHero1._heroAttack = new BigNumber(heroDps1);
+        _pkDataHero1._clickAttack = new BigNumber(leadDps1);
         _pkDataHero1._name = Tags.MHttpPlayer.name;
         _pkDataHero1._wuqiIndex = int.Parse(equipment1 [0]);
         _pkDataHero1._chibangIndex = int.Parse(equipment1 [1]);
@@ -192,8 +192,8 @@ public class PkManager : MonoBehaviour {
         _pkDataHero2 = new PkData();
         _pkDataHero2._id = Tags.MRankOtherPlayer.userId;
         _pkDataHero2._cri = new BigNumber(Tags.MRankOtherPlayer.crit.ToString() + ".0");
-        _pkDataHero2._heroAttack = new BigNumber(dp2);
-        _pkDataHero2._clickAttack = new BigNumber(dp22);
+        _pkDataHero2._heroAttack = new BigNumber(heroDps2);
+        _pkDataHero2._clickAttack = new BigNumber(leadDps2);
         _pkDataHero2._name = Tags.MRankOtherPlayer.name;
         _pkDataHero2._wuqiIndex = int.Parse(equipment2[0]);
         _pkDataHero2._chibangIndex = int.Parse(equipment2[1]);
