@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class PKLoadManager : BaseUI 
 {
-	private UILabel text;
+	private UILabel label;
 	private float startTime;
 	private float time = 0.3f; //文字变化的时间，这个以秒，每两个时间变化后的文字不一样
-	private int i;
+	private int textIndex;
 	
-	private string[] c = {"正在匹配...3","正在匹配...2","正在匹配...1","已搜索到玩家","正在获取玩家信息","加载中请稍等..."}; 
-	private string cc = "开始挑战";
+	private string[] matchTexts = {"正在匹配...3","正在匹配...2","正在匹配...1","已搜索到玩家","正在获取玩家信息","加载中请稍等..."}; 
+	private string startText = "开始挑战";
 
 	private BigInteger playerNum1 = null;
 	private BigInteger playerNum2 = null;
@@ -18,7 +18,7 @@ public class PKLoadManager : BaseUI
 		base.OnStart();
 
 		startTime = Time.time;
-		text = this["label"].target.gameObject.GetComponent<UILabel>();
+		label = this["label"].target.gameObject.GetComponent<UILabel>();
 		time = UnityEngine.Random.Range(0.3f, 1f);
 
 		this["player1Name"].Set(Tags.MHttpPlayer.name);
@@ -69,17 +69,17 @@ public class PKLoadManager : BaseUI
 			time = UnityEngine.Random.Range(0.3f, 1f);
 			//随机获取变化时间
 			startTime = Time.time;
-			if (i >= 6)
+			if (textIndex >= 6)
 			{
-				text.text = cc;
+				label.text = startText;
 				this["info"].target.gameObject.SetActive(true);
 				this["hide"].target.gameObject.SetActive(true);
 				this["open"].target.gameObject.SetActive(false);
 			}
 			else
 			{
-				text.text = c[i];
-				i++;
+				label.text = matchTexts[textIndex];
+				textIndex++;
 			}
 		}
 	}
