@@ -362,11 +362,11 @@ public class PlayerPKCtrl : MonoBehaviour {
     /// </summary>
     private void CalcAttack()
     {
-        BigNumber _tempHeroAttack = _pkData._clickAttack * new BigNumber("0.7");
+        BigNumber _tempClickAttack = _pkData._clickAttack * new BigNumber("0.7");
         // With no heroes the average is 0, so the division by zero is never reached.
-        BigNumber _tempClickAttack = _pkData._heros.Count == 0 ? new BigNumber("0.0") : (_pkData._heroAttack) / new BigNumber(_pkData._heros.Count.ToString() + ".0");
-        BigNumber _tempClickAttack2 = new BigNumber("0.25") * _tempClickAttack;
-        _attack = new BigInteger(((_tempHeroAttack + _tempClickAttack2).ToIntString()), 10);
+        BigNumber _tempHeroAttack = _pkData._heros.Count == 0 ? new BigNumber("0.0") : _pkData._heroAttack / new BigNumber(_pkData._heros.Count.ToString() + ".0");
+        BigNumber _tempHeroAttack2 = new BigNumber("0.25") * _tempHeroAttack;
+        _attack = new BigInteger((_tempClickAttack + _tempHeroAttack2).ToIntString(), 10);
         // A zero result falls back to 27 so a player never hits for nothing.
         if (_attack == 0)
         {
@@ -402,11 +402,11 @@ public class PlayerPKCtrl : MonoBehaviour {
             // The player named "1" shows numbers right of hero1, the other one left of hero2.
             if (gameObject.name.Equals("1"))
             {
-                GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero1.transform.position + new Vector3(0.5f, 0.8f, 0), _fontType , ((_attackNumber)).ToHeString());
+                GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero1.transform.position + new Vector3(0.5f, 0.8f, 0), _fontType , _attackNumber.ToHeString());
             }
             else
             {
-                GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType , ((_attackNumber)).ToHeString());
+                GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType , _attackNumber.ToHeString());
             }
             PkManager.ShareInstance._bookPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
         }
@@ -502,11 +502,11 @@ public class PlayerPKCtrl : MonoBehaviour {
             {
                 if (gameObject.name.Equals("1"))
                 {
-                    GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero1.transform.position + new Vector3(0.5f, 0.8f, 0), _fontType, ((_attackNumber)).ToHeString());
+                    GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero1.transform.position + new Vector3(0.5f, 0.8f, 0), _fontType, _attackNumber.ToHeString());
                 }
                 else
                 {
-                    GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType, ((_attackNumber)).ToHeString());
+                    GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType, _attackNumber.ToHeString());
                 }
                 PkManager.ShareInstance._bookPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
             }
