@@ -49,10 +49,10 @@ public class PlayerPKCtrl : MonoBehaviour {
         _allAttack=new  BigInteger("0",10);
         CalcAttack();
 
-        ChangeSelfWear(1, _pkData._wuqiIndex);
-        ChangeSelfWear(2, _pkData._chibangIndex);
-        ChangeSelfWear(3, _pkData._jianjiaIndex);
-        ChangeSelfWear(4, _pkData._yifuIndex);
+        ChangeSelfWear((int)Wear_Type.weapon, _pkData._wuqiIndex);
+        ChangeSelfWear((int)Wear_Type.wing, _pkData._chibangIndex);
+        ChangeSelfWear((int)Wear_Type.shoulder, _pkData._jianjiaIndex);
+        ChangeSelfWear((int)Wear_Type.armor, _pkData._yifuIndex);
     }
     public void InitByPlayerShow(int wuqiIndex, int chibangIndex, int jianjiaIndex, int yifuIndex)
     {
@@ -61,10 +61,10 @@ public class PlayerPKCtrl : MonoBehaviour {
             pkCamera.enabled = true;
         }
 
-        ChangeSelfWear(1, wuqiIndex);
-        ChangeSelfWear(2, chibangIndex);
-        ChangeSelfWear(3, jianjiaIndex);
-        ChangeSelfWear(4, yifuIndex);
+        ChangeSelfWear((int)Wear_Type.weapon, wuqiIndex);
+        ChangeSelfWear((int)Wear_Type.wing, chibangIndex);
+        ChangeSelfWear((int)Wear_Type.shoulder, jianjiaIndex);
+        ChangeSelfWear((int)Wear_Type.armor, yifuIndex);
         _animator.SetBool("pkidle",true);
     }
     public void CloseByPlayerShow()
