@@ -9,7 +9,7 @@ public class PKGameTitleCtrl : BaseUI
 {
 	public static GameObject Create(GameObject parent)
 	{
-		GameObject gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKGameTitle") as GameObject);
+		GameObject gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKGameTitle"));
         PKGameTitleCtrl _pkGameTitleCtrl = gameObject.GetComponent<PKGameTitleCtrl>();
         _pkGameTitleCtrl.InitUI();
         return _pkGameTitleCtrl.gameObject;

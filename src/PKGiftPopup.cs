@@ -4,7 +4,7 @@ public class PKGiftPopup : BaseUI
 {
 	public static GameObject ShowPKGiftPopup(GameObject parent)
 	{
-		GameObject gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKGiftPopup") as GameObject);
+		GameObject gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKGiftPopup"));
 		gameObject.name = "PKGiftPopup";
 
 		PKGiftPopup _script = gameObject.GetComponent<PKGiftPopup>();

@@ -40,7 +40,7 @@ public class PKLoadManager : BaseUI
 
 	public static GameObject ShowPKloadUIPanel(GameObject parent)
 	{
-		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKloadUIPanel") as GameObject);
+		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKloadUIPanel"));
 		PKLoadManager _pkLoadManager = _gameObject.GetComponent<PKLoadManager>();
 		_pkLoadManager.gameObject.name = "PKLoad";
 		_pkLoadManager.InitUI();

@@ -4,7 +4,7 @@ public class PKOverTimeManager : BaseUI
 {
 	public static GameObject ShowPKOverTimeManager(GameObject parent)
 	{
-		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKOverTime") as GameObject);
+		GameObject _gameObject = NGUITools.AddChild(parent, Resources.Load<GameObject>("UI/MainGame/PKOverTime"));
 		PKOverTimeManager _pkOverTimeManager = _gameObject.GetComponent<PKOverTimeManager>();
 		_pkOverTimeManager.gameObject.name = "PKOverTime";
 		_pkOverTimeManager.UIState = UIDefine.UI_State_Enum.E_Ready;

@@ -79,7 +79,7 @@ public class PKUIPanelManager : BaseUI
 		// Guards the win rate against division by zero before any match is played.
 		if(s!=0)
 		{
-			float p = ((float)win/(float)s)*100f;
+			float p = ((float)win/s)*100f;
 			string result = win+"/"+s+"("+p+"%)";
 			this["rankValue"].Set(result);
 		}

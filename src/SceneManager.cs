@@ -159,9 +159,7 @@ public class SceneManager : Singleton<SceneManager>
             return null;
         }
 
-        BaseScene ret = Activator.CreateInstance(sd.SceneType) as BaseScene;
-
-        return ret;
+        return Activator.CreateInstance(sd.SceneType) as BaseScene;
     }
 
     public string GetSceneNameBySceneType(Scene_Type_Enum sceneEnum)

@@ -8,7 +8,7 @@ public class UIStoryManager : BaseUI
     private CameraCtrl _cameraCtrl;
 
     [SerializeField]
-    private System.Collections.Generic.List<GameObject> _ps = new System.Collections.Generic.List<GameObject>();
+    private List<GameObject> _ps = new List<GameObject>();
     [SerializeField]
     private float[] _needtimes;
 
@@ -16,7 +16,7 @@ public class UIStoryManager : BaseUI
     private int _tempIndex = -1;
     private bool _isOver = false;
 
-    public System.Collections.Generic.List<GameObject> _points;
+    public List<GameObject> _points;
 
     public static UIStoryManager ShareInstance
     {
