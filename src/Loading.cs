@@ -21,13 +21,13 @@ public class Loading : MonoBehaviour {
 		if(Singleton<SceneManager>.ShareInstance._nextSceneEnum==UIDefine.Scene_Type_Enum.E_Main){
 			// A missing "first" key counts as a first entry, so a fresh install gets the one-time
 			// reward once and the key is then set to 0.
-			int first=PlayerPrefs.GetInt("first", 1);
+			int first=PlayerPrefs.GetInt(Tags.TagFirst, 1);
 			if(first==1){
 				GameManager.MGameData.UpdateCoinOrDiamond(new BigInteger("1000", 10), 1000);
 				_label.gameObject.SetActive(true);
 				animator.gameObject.SetActive(false);
 				loadLabel.SetActive(false);
-				PlayerPrefs.SetInt("first", 0);
+				PlayerPrefs.SetInt(Tags.TagFirst, 0);
 			}else{
 				animator.gameObject.SetActive(true);
 				animator.SetBool("move",true);

@@ -57,7 +57,7 @@ public class LoginPanelCtrl : BaseUI
                 {
                     DebugEx.Log("老账号登录");
                     PlayerPrefs.SetInt(Tags.TagGuide, 200);
-                    PlayerPrefs.SetInt("first", 0);
+                    PlayerPrefs.SetInt(Tags.TagFirst, 0);
                     PlayerPrefs.SetInt("isGuideCreateHero", 6);
                     HttpPlayer hp = JsonTools.ConvertJsonHttpPlayerLogin(dicData);
                     MonoSingleton<DBManager>.ShareInstance.MHttpPlayerDB.Insert(hp);
