@@ -12,7 +12,7 @@ public class PkManager : MonoBehaviour {
 
     private static PkManager _instance;
     public static PkManager ShareInstance { get { return _instance; } }
-    public ZBossPK _bookPK;
+    public ZBossPK _bossPK;
 
     GameObject _bossStart;
     GameObject _bossEnd;
@@ -249,10 +249,10 @@ public class PkManager : MonoBehaviour {
         // The pooled boss has its normal ZBoss behaviour removed and replaced by the duel version,
         // so the two scripts never run together.
         Destroy(z);
-        _bookPK = bossTemp.AddComponent<ZBossPK>();
+        _bossPK = bossTemp.AddComponent<ZBossPK>();
         // CalcBossHP reads both players' data, so Start must run after Awake has built it; if
         // Awake returned early this throws.
-        _bookPK.Init (CalcBossHP(_pkDataHero1._heroAttack, _pkDataHero2._heroAttack), monsterType);
+        _bossPK.Init (CalcBossHP(_pkDataHero1._heroAttack, _pkDataHero2._heroAttack), monsterType);
         NGUITools.AddChild (_hero1.gameObject, Resources.Load<GameObject>("Effects/Hero/Effect_Hero_Birth"));
         NGUITools.AddChild (_hero2.gameObject, Resources.Load<GameObject>("Effects/Hero/Effect_Hero_Birth"));
 
@@ -267,7 +267,7 @@ public class PkManager : MonoBehaviour {
         _state = PK_State_Enum.E_Pk;
         _hero1.DoAttack ();
         _hero2.DoAttack ();
-        _bookPK.gameObject.SetActive (true);
+        _bossPK.gameObject.SetActive (true);
     }
 
     void Update() {

@@ -408,7 +408,7 @@ public class PlayerPKCtrl : MonoBehaviour {
             {
                 GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType , _attackNumber.ToHeString());
             }
-            PkManager.ShareInstance._bookPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
+            PkManager.ShareInstance._bossPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
         }
         else
         {
@@ -487,11 +487,11 @@ public class PlayerPKCtrl : MonoBehaviour {
                 // Even hero ids start the projectile with type 1 and odd ids with type 0.
                 if (_tempI % 2 == 0)
                 {
-                    _shootObject.Init(1, PkManager.ShareInstance._bookPK.gameObject, new BigInteger(_attackNumber.ToIntString(), 10), _type, _tempCurMax, _goType);
+                    _shootObject.Init(1, PkManager.ShareInstance._bossPK.gameObject, new BigInteger(_attackNumber.ToIntString(), 10), _type, _tempCurMax, _goType);
                 }
                 else
                 {
-                    _shootObject.Init(0, PkManager.ShareInstance._bookPK.gameObject, new BigInteger(_attackNumber.ToIntString(), 10), _type, _tempCurMax, _goType);
+                    _shootObject.Init(0, PkManager.ShareInstance._bossPK.gameObject, new BigInteger(_attackNumber.ToIntString(), 10), _type, _tempCurMax, _goType);
                 }
 
                 // The font type is set after Init so the number the projectile shows on impact
@@ -508,7 +508,7 @@ public class PlayerPKCtrl : MonoBehaviour {
                 {
                     GameObjectPool.ShareInstance.CreateFont(PkManager.ShareInstance._hero2.transform.position + new Vector3(-0.5f, 0.8f, 0), _fontType, _attackNumber.ToHeString());
                 }
-                PkManager.ShareInstance._bookPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
+                PkManager.ShareInstance._bossPK.Damage(new BigInteger(_attackNumber.ToIntString(), 10));
             }
         }
     }

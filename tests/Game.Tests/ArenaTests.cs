@@ -83,7 +83,7 @@ public class ArenaTests : IClassFixture<ServerTests.StandIn>, IDisposable
 		Assert.NotEqual(player.Account, Tags.MRankOtherPlayer.name);
 		Assert.Equal((player.Account, Tags.MRankOtherPlayer.name), (TestPlayer.Label("PKOverTime/hero1/name"), TestPlayer.Label("PKOverTime/hero2/name")));
 		PlayerPKCtrl me = PkManager.ShareInstance._hero1, other = PkManager.ShareInstance._hero2;
-		Assert.True(me._allAttack > 0 && other._allAttack > 0 && PkManager.ShareInstance._bookPK.curHp < PkManager.ShareInstance._bookPK.maxHp);
+		Assert.True(me._allAttack > 0 && other._allAttack > 0 && PkManager.ShareInstance._bossPK.curHp < PkManager.ShareInstance._bossPK.maxHp);
 		bool win = me._allAttack >= other._allAttack;
 		Assert.Equal(win, Find("PKOverTime/hero1/win") != null);
 		Assert.Equal((win ? 20 : 0) + "胜点", TestPlayer.Label("PKOverTime/subScore"));
