@@ -105,13 +105,13 @@ public class PKPopupAllManager : BaseUI
 				_objs[index].SetActive(true);
 				if(kv.Key == PKGift_Type_Enum.E_Gold || kv.Key == PKGift_Type_Enum.E_Diamond || kv.Key == PKGift_Type_Enum.E_ArtifactPoint)
 				{
-					string[] strs = kv.Value.ToString().Split(',');
+					string[] strs = kv.Value.Split(',');
 					_sprites[index].spriteName = GetSpriteName(kv.Key,-1);
 					_labels[index].text = strs[1]+" "+GetStringName((int)kv.Key);
 				}
 				else
 				{
-					string[] strs = kv.Value.ToString().Split(',');
+					string[] strs = kv.Value.Split(',');
 					int id = int.Parse(strs[0]);
 					int count = int.Parse(strs[1]);
 
