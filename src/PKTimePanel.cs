@@ -8,11 +8,11 @@ public class PKTimePanel : BaseUI
 	public static GameObject CreateSelf()
 	{ 
 		Singleton<UIManager>.ShareInstance.OpenUI(UIDefine.UI_Type_Enum.E_PKTime,false);
-		PKTimePanel ldi =  Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<PKTimePanel>(UIDefine.UI_Type_Enum.E_PKTime);
-		ldi.name = "PKTimePanel"; 
-		ldi.UIState = UIDefine.UI_State_Enum.E_Ready;
-		ldi.InitUI();
-		return ldi.gameObject;
+		PKTimePanel panel =  Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<PKTimePanel>(UIDefine.UI_Type_Enum.E_PKTime);
+		panel.name = "PKTimePanel"; 
+		panel.UIState = UIDefine.UI_State_Enum.E_Ready;
+		panel.InitUI();
+		return panel.gameObject;
 	}
 
 	private void InitUI()

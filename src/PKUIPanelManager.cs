@@ -43,13 +43,13 @@ public class PKUIPanelManager : BaseUI
 		}
 		GameManager.ShareInstance.MLightPK.SetActive(true);
 		Singleton<UIManager>.ShareInstance.OpenUI(UIDefine.UI_Type_Enum.E_PKUIPanel,false);
-		PKUIPanelManager ldi =  Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<PKUIPanelManager>(UIDefine.UI_Type_Enum.E_PKUIPanel);
-		ldi.name = "PKUIPanel"; 
+		PKUIPanelManager panel =  Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<PKUIPanelManager>(UIDefine.UI_Type_Enum.E_PKUIPanel);
+		panel.name = "PKUIPanel"; 
 		// InitUI runs before the state is set to ready, matching PKTimePanel's opposite order only
 		// by chance; both work because neither reads the state.
-		ldi.InitUI();
-		ldi.UIState = UIDefine.UI_State_Enum.E_Ready;
-		return ldi.gameObject;
+		panel.InitUI();
+		panel.UIState = UIDefine.UI_State_Enum.E_Ready;
+		return panel.gameObject;
 	}
 
 	public void InitUI()
@@ -139,9 +139,9 @@ public class PKUIPanelManager : BaseUI
 			DebugEx.Log ("第一次");
 			need = false;
 			DateTime timeNow = System.Convert.ToDateTime(Tags.MHttpPlayer.systemTime);
-			DateTime t = DateTime.Parse(Tags._data.displayRef);
+			DateTime rewardTime = DateTime.Parse(Tags._data.displayRef);
 			_tempTime = timeNow;
-			_endTime = t;
+			_endTime = rewardTime;
 			_needTime = true;
 			string nowDate = Tags.MHttpPlayer.systemTime;
 			giftDB.getDate = nowDate;
@@ -150,15 +150,15 @@ public class PKUIPanelManager : BaseUI
 		else
 		{
 			string str = giftDB.getDate;
-			DateTime ti = System.Convert.ToDateTime(str);
-			DateTime t = System.Convert.ToDateTime(Tags.MHttpPlayer.systemTime);
+			DateTime lastGetTime = System.Convert.ToDateTime(str);
+			DateTime timeNow = System.Convert.ToDateTime(Tags.MHttpPlayer.systemTime);
 
-			DateTime n = DateTime.Parse(Tags._data.displayRef);
+			DateTime rewardTime = DateTime.Parse(Tags._data.displayRef);
 			// The period starts seven days before the reward time; a claim date on or after that
 			// start means this period is already claimed.
-			DateTime d = n.AddDays(-7);
-			_tempTime = t;
-			_endTime = n;
+			DateTime periodStart = rewardTime.AddDays(-7);
+			_tempTime = timeNow;
+			_endTime = rewardTime;
 			// On reward day after the reward time, the countdown moves on to the next week.
 			if(_endTime.Year == _tempTime.Year && _endTime.Month == _tempTime.Month && _endTime.Day == _tempTime.Day && _tempTime.CompareTo(_endTime)>0)
 			{
@@ -166,7 +166,7 @@ public class PKUIPanelManager : BaseUI
 			}
 			
 			_needTime = true;
-			if(ti.CompareTo(d)>=0)
+			if(lastGetTime.CompareTo(periodStart)>=0)
 			{
 				DebugEx.Log("已经领取");
 				need = false;

@@ -27,10 +27,10 @@ public class ZBossPK : MonoBehaviour {
     {
         _center = transform.Find("center").gameObject;
     }
-    public void Init(BigInteger b, Pool_Type_Enum type)
+    public void Init(BigInteger hp, Pool_Type_Enum type)
     {
-        curHp = new BigInteger(b);
-        maxHp = new BigInteger(b);
+        curHp = new BigInteger(hp);
+        maxHp = new BigInteger(hp);
         _currentTime = 0f;
         _needTime = MonoSingleton<BoardData>.ShareInstance._walkTime;
         startP = PkManager.ShareInstance.BossStart.transform.position;
