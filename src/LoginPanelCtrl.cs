@@ -5,7 +5,6 @@ public class LoginPanelCtrl : BaseUI
     public static void CreateSelf()
     {
         Singleton<UIManager>.ShareInstance.OpenUI(UIDefine.UI_Type_Enum.E_Login, false);
-        LoginPanelCtrl self = Singleton<UIManager>.ShareInstance.GetGameObjectByUIType<LoginPanelCtrl>(UIDefine.UI_Type_Enum.E_Login);
     }
     protected override void OnAwake()
     {
