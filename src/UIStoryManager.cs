@@ -29,7 +29,7 @@ public class UIStoryManager : BaseUI
         _instance = this;
         _cameraCtrl.gameObject.SetActive(false);
         UIState = UIDefine.UI_State_Enum.E_Ready;
-        ShowStore();
+        ShowStory();
     }
 
     protected override void OnUpdate(float at)
@@ -41,17 +41,17 @@ public class UIStoryManager : BaseUI
             if (_time > 0)
             {
                 _time -= at;
-                ClickStore();
+                ClickStory();
             }
         }
     }
 
-    public void ShowStore()
+    public void ShowStory()
     {
         Play(_tempIndex);
     }
 
-    public void ClickStore()
+    public void ClickStory()
     {
         if (_time > 0)
             return;
@@ -78,12 +78,12 @@ public class UIStoryManager : BaseUI
             index++;
             _tempIndex = index;
             _time = _needtimes[_tempIndex];
-            ShowStoreByIndex(index);
+            ShowStoryByIndex(index);
         }
 
     }
 
-    void ShowStoreByIndex(int index)
+    void ShowStoryByIndex(int index)
     {
         for (int i = 0; i < _ps.Count; i++)
         {
