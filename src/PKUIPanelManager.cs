@@ -59,7 +59,7 @@ public class PKUIPanelManager : BaseUI
 
 		string rankAndSrank = Tags.GetStringByRankLvAndSRankLv(Tags.MRankPlayer.rankLv,Tags.MRankPlayer.srankLv,Tags.MRankPlayer.point);
 		// Box display counts down with rank level, e.g. rankLv 1 gives 5.
-		_boxShow.ShowRandom(6-Tags.MRankPlayer.rankLv);
+		_boxShow.ShowBox(6-Tags.MRankPlayer.rankLv);
 		this["rank"].Set(rankAndSrank);
 		// 95 points fills the bar; points above it are clamped to 1, and the marker moves from x
 		// -185 to 176 across it.

@@ -11,7 +11,7 @@ public class RankBoxShow : MonoBehaviour
     public List<MeshRenderer> _renders = new List<MeshRenderer>();
     private int _current = -1;
 
-    public void ShowRandom(int index)
+    public void ShowBox(int index)
     {
         _current = index-1;
         for (int i = 0; i < _renders.Count; i++)
